@@ -1,0 +1,323 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Scene script for test 6. The test-specific values are testnum, the item-base multiplier 5 and
+/// engword as the source of the target word.
+/// </summary>
+public class t6SceneCode : MonoBehaviour
+{
+	pubvar xxx = new pubvar();
+
+	int numDays;
+
+	public Texture specIcon;
+	public Texture p2Texture;
+	public Texture t3Icon;
+	public Texture btn2Texture;
+
+	public GUISkin testGUIskin;
+
+	public string stringOfKeyin = "";
+	public Texture btnTexture;
+
+	string xy1;
+	string xy2;
+
+	public Texture2D xtmp;
+	public Texture2D ytmp;
+
+	int testnum = 6; // index number of the exam; xx=test06.
+
+	/// <summary>
+	/// This initializer reads pubvar.mypicknum once, at construction. Example: mypicknum 3 gives
+	/// base 10.
+	/// </summary>
+	int xitembase = 5 * (pubvar.mypicknum - 1);
+
+	GUIStyle guiStyle = new GUIStyle();
+	GUIStyle guiStyle2 = new GUIStyle();
+
+
+			// Use this for initialization
+	void Start ()
+	{
+
+    	pubvar.myScreenW = Screen.width;
+    	xxx.AdjScale ();
+
+		pubvar.xitem = 0;
+		// Row 0 counts right answers and row 1 wrong ones (see modifyoxs). All three rows restart
+		// at zero on every scene start.
+		pubvar.oxs[0,testnum]=0; // xx=test06.
+		pubvar.oxs[1,testnum]=0;
+		pubvar.oxs[2,testnum]=0; // not-applied numbers
+		pubvar.xEnd = false;
+		// get custom style backup
+		xtmp = testGUIskin.customStyles[2].normal.background;
+		ytmp = pubvar.ytmp_com; // common pic all lang
+		// All four play buttons start from the saved plain background before the first playback.
+		rePaintBtn();
+		// When GenItems returns false no item is loaded, and xtarget keeps its earlier value.
+		if ( xxx.GenItems() ) {
+			X6test ();
+		}
+		pubvar.timeRemaining = pubvar.timeLimit[testnum]; // xx=test06.
+		pubvar.MyMsgBox = true;
+	}
+
+	void OnApplicationQuit(){
+		// Cancels each quit request while this component exists.
+		Application.CancelQuit ();
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+
+	}
+
+	void Awake ()
+	{
+	}
+
+
+	void OnGUI ()
+	{
+    	// Rects below are in base layout units offset by deltaW. This scaling must precede all
+    	// drawing.
+    	GUIUtility.ScaleAroundPivot(pubvar.scale, pubvar.pivotPoint);
+
+		GUI.skin = testGUIskin;
+		GUI.DrawTexture (new Rect(pubvar.deltaW, 0, pubvar.baseW, pubvar.baseH), p2Texture);
+		GUI.DrawTexture(new Rect(pubvar.deltaW+910, 70, 60, 60), specIcon); // done v
+
+		guiStyle.richText = true;
+		guiStyle.alignment = TextAnchor.LowerCenter;
+		guiStyle.fontSize = 28;
+		guiStyle.normal.textColor = pubvar.myTitleColor;
+
+		GUI.Label(new Rect(pubvar.deltaW+250, 55, 600, 40), pubvar.myTitle + pubvar.StrTable[57], guiStyle); // done v
+
+		GUI.DrawTexture(new Rect(pubvar.deltaW+300, 105, 40, 40), t3Icon); // done v
+		guiStyle.fontSize = 36;
+		guiStyle.alignment = TextAnchor.MiddleLeft;
+		GUI.Label(new Rect(pubvar.deltaW+350, 105, 550, 40), pubvar.testTitles[6], guiStyle); // done v
+
+		// OnGUI runs once per GUI event. The key checks act only on KeyDown, so one press scores
+		// once.
+		Event e = Event.current;
+
+		guiStyle.alignment = TextAnchor.UpperLeft;
+		guiStyle.normal.textColor = pubvar.mycolor2;
+		GUI.Label(new Rect(pubvar.deltaW+40, 160, pubvar.baseW-200, 36), "Question:",  guiStyle); // done
+		guiStyle.normal.textColor = pubvar.mycolor6;
+		guiStyle.fontSize = 32;
+		GUI.Label(new Rect(pubvar.deltaW+40, 202, pubvar.baseW-200, 100), pubvar.xtarget, guiStyle); // done
+
+		// reset button starts
+		if (GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
+			xxx.ResetAllmyWin (0);
+		}
+		// reset button ends
+
+		// start button section: 1
+		int btnsize = 100;
+		GUI.Label(new Rect(pubvar.deltaW+35, 300, 65, 40), "1.", guiStyle);
+		// customStyles[2] to [5] belong to the play buttons for answers 1 to 4 and carry the
+		// playback highlight.
+		if (GUI.Button(new Rect(pubvar.deltaW+80, 300, btnsize, 50), btnTexture, testGUIskin.customStyles[2])) {
+			StartCoroutine ( PlaySingleSound ( 1 ) );
+		}
+		// Digit keys 1 to 4, on the main row or the keypad, act like the number buttons.
+		if (GUI.Button(new Rect(pubvar.deltaW+85+btnsize, 300, btnsize, 50), "1", guiStyle2)|| (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha1 || e.keyCode == KeyCode.Keypad1)) ) {
+			// Picks are ignored once xEnd is set.
+			if (pubvar.xEnd == false) {
+				modifyoxs( testnum , 1);
+			}
+		}
+
+		// start button section: 2
+		GUI.Label(new Rect(pubvar.deltaW+35, 360, 65, 40), "2.", guiStyle);
+		if (GUI.Button(new Rect(pubvar.deltaW+80, 360, btnsize, 50), btnTexture, testGUIskin.customStyles[3]) ) {
+			StartCoroutine ( PlaySingleSound ( 2 ) );
+		}
+		if (GUI.Button(new Rect(pubvar.deltaW+85+btnsize, 360, btnsize, 50), "2",  guiStyle2) || (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha2 || e.keyCode == KeyCode.Keypad2)) ) {
+			if (pubvar.xEnd == false) {
+				modifyoxs( testnum , 2);
+			}
+		}
+
+		// start button section: 3
+		GUI.Label(new Rect(pubvar.deltaW+35, 420, 65, 40), "3.", guiStyle);
+		if (GUI.Button(new Rect(pubvar.deltaW+80, 420, btnsize, 50), btnTexture, testGUIskin.customStyles[4])) {
+			StartCoroutine ( PlaySingleSound ( 3 ) );
+		}
+		if (GUI.Button(new Rect(pubvar.deltaW+85+btnsize, 420, btnsize, 50), "3",  guiStyle2) || (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha3 || e.keyCode == KeyCode.Keypad3)) ) {
+			if (pubvar.xEnd == false) {
+				modifyoxs( testnum , 3);
+			}
+		}
+
+		// start button section: 4
+		GUI.Label(new Rect(pubvar.deltaW+35, 480, 65, 40), "4.", guiStyle);
+		if (GUI.Button(new Rect(pubvar.deltaW+80, 480, btnsize, 50), btnTexture, testGUIskin.customStyles[5])) {
+			StartCoroutine ( PlaySingleSound ( 4 ) );
+		}
+		if (GUI.Button(new Rect(pubvar.deltaW+85+btnsize, 480, btnsize, 50), "4",  guiStyle2) || (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha4 || e.keyCode == KeyCode.Keypad4)) ) {
+			if (pubvar.xEnd == false) {
+				modifyoxs( testnum , 4);
+			}
+		}
+
+		guiStyle.fontSize = 32;
+		// numDays is never assigned here, so 0 is always passed.
+		xxx.showRightWrong (410, 500, testnum, guiStyle, numDays); // done v
+
+
+		// change button text surface
+		guiStyle2 = GUI.skin.button;
+		guiStyle2.fontSize = 32;
+		xy2 = xxx.CngBtnTxt (testnum);
+
+		if (GUI.Button(new Rect(pubvar.deltaW+208, 625, 200, 50), xy2, guiStyle2)) {
+			rePaintBtn();
+			// A first press before the end raises MyYNdiag, so the yes/no window below is drawn.
+			if ( pubvar.xEnd == false && pubvar.MyYNdiag == false ){
+				// not the end of test - first time
+				pubvar.MyYNdiag = true;
+			}
+			xxx.JmpNxtTstScn ( testnum );
+		}
+
+		if (pubvar.xEnd == false && pubvar.MyYNdiag){
+			// open yes/no window to ask for premature termination (not yet end of test)
+			pubvar.myMsg = pubvar.StrTable[155];
+			xxx.myDrawYNWin ();
+		}
+		if ( pubvar.MyYesBtn ){
+			// user wants to end the test
+			xxx.JmpNxtTstScn ( testnum );
+		}
+		pubvar.LowTitle2(guiStyle);
+	}
+
+    /// <summary>
+    /// Loads the current item. The target comes from engword and the answer sound names from fn,
+    /// all are stored in mypick, and then the four answers play.
+    /// </summary>
+    void X6test () {
+		pubvar.xtarget = pubvar.mydic.engword [ pubvar.myoptions[0] ];
+		pubvar.xoopt1 = pubvar.mydic.fn [ pubvar.myoptions[1] ];
+		pubvar.xoopt2 = pubvar.mydic.fn [ pubvar.myoptions[2] ];
+		pubvar.xoopt3 = pubvar.mydic.fn [ pubvar.myoptions[3] ];
+		pubvar.xoopt4 = pubvar.mydic.fn [ pubvar.myoptions[4] ];
+
+		// Example: with base 10 and xitem 2, the slot is 12.
+		int xpickid = pubvar.xitem + xitembase; // x=item, xx=test06
+	    pubvar.mypick.tx[xpickid] = pubvar.myoptions[5];
+	    pubvar.mypick.pwid[xpickid] = pubvar.myoptions[0];
+	    pubvar.mypick.myopt1num[xpickid] = pubvar.myoptions[1];
+	    pubvar.mypick.myopt1[xpickid] = pubvar.xoopt1;
+	    pubvar.mypick.myopt2num[xpickid] = pubvar.myoptions[2];
+	    pubvar.mypick.myopt2[xpickid] = pubvar.xoopt2;
+	    pubvar.mypick.myopt3num[xpickid] = pubvar.myoptions[3];
+	    pubvar.mypick.myopt3[xpickid] = pubvar.xoopt3;
+	    pubvar.mypick.myopt4num[xpickid] = pubvar.myoptions[4];
+	    pubvar.mypick.myopt4[xpickid] = pubvar.xoopt4;
+
+		xxx.myCloseWin ();
+		StartCoroutine ( Play4Sound () );
+	}
+
+
+
+	/// <summary>
+	/// Scores pick x1 (1 to 4): it is right when myoptions[x1] equals the target id myoptions[0].
+	/// It then loads the next item or, when GenItems returns false, ends the test.
+	/// </summary>
+	void modifyoxs ( int tt ,  int  x1){
+		int xpickid = pubvar.xitem + xitembase; // x=item, xx=test06
+		// Stop before repainting, or a running Play4Sound could highlight a button again.
+		StopAllCoroutines ();
+		rePaintBtn();
+
+	    if (pubvar.myoptions[0] == pubvar.myoptions[x1]) {
+	        pubvar.oxs[0, tt]++;
+	        pubvar.mypick.rightwrong[xpickid] = true;
+	    } else {
+	        pubvar.oxs[1, tt]++;
+	        pubvar.mypick.rightwrong[xpickid] = false;
+	    }
+		// Stored as text, "1" to "4".
+		pubvar.mypick.youranswer[xpickid] = x1.ToString();
+		if (xxx.GenItems ()) {
+			X6test ();
+		} else {
+			pubvar.xEnd = true;
+			xxx.EndofTestX (tt); // xx=test06
+		}
+	}
+
+	/// <summary>
+	/// Plays answers 1 to 4 in turn, highlighting style i+1 during clip i and restoring the
+	/// previous one. Each wait equals the clip length.
+	/// </summary>
+	IEnumerator Play4Sound(){
+		AudioSource yaudio = GetComponent<AudioSource>();
+		// A new AudioSource is added for each run and destroyed only after the loop completes.
+		yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+	    for ( int i = 1 ; i <= 4 ; i ++){
+		    string soundFile = pubvar.mydic.fn[pubvar.myoptions[i]];
+			// The name has no extension and is loaded from a Resources/voices folder.
+			yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
+			yaudio.Play();
+			switch(i){
+			case 1:
+				testGUIskin.customStyles[2].normal.background = ytmp;
+				break;
+			case 2:
+				testGUIskin.customStyles[2].normal.background = xtmp;
+				testGUIskin.customStyles[3].normal.background = ytmp;
+				break;
+			case 3:
+				testGUIskin.customStyles[3].normal.background = xtmp;
+				testGUIskin.customStyles[4].normal.background = ytmp;
+				break;	
+			case 4:
+				testGUIskin.customStyles[4].normal.background = xtmp;
+				testGUIskin.customStyles[5].normal.background = ytmp;
+				break;	
+			}
+			
+			yield return new WaitForSeconds(yaudio.clip.length);
+		}
+		// Removes the highlight from answer 4.
+		testGUIskin.customStyles[5].normal.background = xtmp;
+		Destroy(yaudio);		
+	}
+
+	/// <summary>
+	/// Replays answer whx (1 to 4) on a separate AudioSource, so it can overlap the automatic
+	/// sequence.
+	/// </summary>
+	IEnumerator PlaySingleSound ( int whx ){
+		AudioSource yaudio = GetComponent<AudioSource>();
+		yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+	    string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
+		yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
+		yaudio.Play();
+		yield return new WaitForSeconds(yaudio.clip.length);
+		Destroy(yaudio);		
+	}
+
+	/// <summary>
+	/// Resets styles 2 to 5 to the saved plain background.
+	/// </summary>
+	void rePaintBtn(){
+		for (int i = 2 ; i <= 5 ; i++){
+			testGUIskin.customStyles[i].normal.background = xtmp;
+		}
+	}
+
+}
