@@ -17,7 +17,7 @@ public class mainscenecode1 : MonoBehaviour {
     public GUISkin testGUIskin;
     public Texture p2Texture;
     int tmpTogg;
-    GUIStyle guiStyle, guiStyle3, guiStyle4;
+    GUIStyle guiStyle = new GUIStyle(), guiStyle3, guiStyle4;
 
 	
 	// init, before update ---------------	
