@@ -33,7 +33,7 @@ public class selecttest : MonoBehaviour {
 			pubvar.oxs[1,hx]	=0;
 			pubvar.oxs[2,hx]	=0;
 		}
-		mytstopts			="x111111";
+		mytstopts			=PlayerPrefs.GetString("tstopts");
 		if(mytstopts.Length<6) {
 			mytstopts	="x111111";
 		}
