@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Review screen for the third quiz type. It uses its own slot range and also speaks each word as
-/// the learner moves to it.
+/// Review screen for the quiz types 3 to 6, the one that anasel chose (pubvar.anaSelectItem). It
+/// uses that test's slot range and also speaks each word as the learner moves to it.
 /// </summary>
 public class anaT3Code : MonoBehaviour {
 
@@ -22,13 +22,13 @@ public class anaT3Code : MonoBehaviour {
 	AudioSource xaudio;
 	string soundFile;
 
-	int testnum=3;
+	int testnum=pubvar.anaSelectItem;
 
 	/// <summary>
-	/// Twice the second type's offset: with mypicknum 3, item 1 reads slot 5. Read once when the
-	/// component is created.
+	/// The chosen test's offset, (testnum-1)*(mypicknum-1): for test 3 with mypicknum 3, item 1
+	/// reads slot 5. Read once when the component is created.
 	/// </summary>
-	int xitembase=2*(pubvar.mypicknum-1);
+	int xitembase=(pubvar.anaSelectItem-1)*(pubvar.mypicknum-1);
 
 	
 	GUIStyle guiStyle=new GUIStyle();
@@ -114,7 +114,7 @@ public class anaT3Code : MonoBehaviour {
 		GUI.DrawTexture (new Rect(pubvar.deltaW+280, 105, 40, 40), t3Icon);
 		guiStyle.fontSize=36;
 		guiStyle.alignment=TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+330,105,550,40),pubvar.testTitles[3],guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+330,105,550,40),pubvar.testTitles[testnum],guiStyle);
 		
 
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,200,60,40),btn2Texture, testGUIskin.customStyles[1])){
