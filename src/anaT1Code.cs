@@ -38,7 +38,8 @@ public class anaT1Code : MonoBehaviour {
       if (i == pubvar.numWdLearn + 1) { allO = true; }
       // When all are right, every item is reviewed from 1 with the error-only filter off.
       // Otherwise review starts at the first wrong item with the filter on.
-      if (allO) { toggleErrOnly = false; pubvar.xitem = 1; } else { toggleErrOnly=true; if (pubvar.xitem<pubvar.numWdLearn) { X1test(); } }
+      if (allO) { toggleErrOnly = false; pubvar.xitem = 1; } else { toggleErrOnly=true; }
+      X1test();
     }
     /// <summary>
     /// Quitting is always cancelled on this screen.

@@ -73,10 +73,8 @@ public class anaT3Code : MonoBehaviour {
 		}
 		else {
 			toggleErrOnly=true;
-			if(pubvar.xitem<pubvar.numWdLearn){
-				X3test();
-			}
 		}
+		X3test();
 	}
 	
 	void OnApplicationQuit () {
