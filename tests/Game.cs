@@ -17,6 +17,7 @@ class Game {
   public Game() {
     PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "vocab-tests-prefs.txt");
     File.Delete(PlayerPrefs.path);
+    pubvar.myk = 0;
     player = new Player(Start.Scenes, "MainScene");
     output = player.Print();
   }
@@ -67,6 +68,15 @@ class Game {
       Do("key Return");
     } else {
       Do("key Alpha" + (right ? pubvar.myoptions[5] : pubvar.myoptions[5] % 4 + 1));
+    }
+  }
+
+  /// <summary>Plays tests 1..last in turn to the final score, item i of test t answered right when right(t, i).</summary>
+  public void Play(int last, Func<int, int, bool> right) {
+    for (int t = 1; t <= last; t++) {
+      for (int i = 1; !pubvar.xEnd; i++)
+        Answer(t, right(t, i));
+      Click(t < last ? T(4) : T(5));
     }
   }
 }

@@ -145,12 +145,7 @@ public class JobTests {
     var g = new Game();
     g.Lesson();
     g.Tests(1, 2);
-    while (!pubvar.xEnd)
-      g.Answer(1, true);
-    g.Click(T(4));
-    for (int i = 1; !pubvar.xEnd; i++)
-      g.Answer(2, i > 3);
-    g.Click(T(5));
+    g.Play(2, (t, i) => t == 1 || i > 3);
     Assert.Contains(T(58) + 2 + T(59) + "<color=blue> 70</color>", g.output);
     Assert.Contains(T(63) + "<color=blue>170</color>", g.output);
     Assert.Contains(T(58) + 3 + T(62), g.output);
@@ -166,11 +161,7 @@ public class JobTests {
     var g = new Game();
     g.Lesson();
     g.Tests(1, 2, 3, 4, 5, 6);
-    for (int t = 1; t <= 6; t++) {
-      for (int i = 1; !pubvar.xEnd; i++)
-        g.Answer(t, i != 2 && i != 5);
-      g.Click(t < 6 ? T(4) : T(5));
-    }
+    g.Play(6, (t, i) => i != 2 && i != 5);
     g.Click(T(66));
     for (int t = 1; t <= 6; t++) {
       g.Click(pubvar.testTitles[t]);
