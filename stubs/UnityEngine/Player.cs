@@ -193,7 +193,7 @@ public class Player {
 
   void Error(Exception e) => Log("error: " + e.GetType().Name + ": " + e.Message);
 
-  bool Advance(Coroutine c) {
+  void Advance(Coroutine c) {
     c.frame = frame;
     c.www = null;
     c.resumeAt = 0f;
@@ -206,12 +206,11 @@ public class Player {
     }
     if (!more) {
       routines.Remove(c);
-      return false;
+      return;
     }
     if (c.routine.Current is WaitForSeconds wait)
       c.resumeAt = Time.time + wait.seconds - step / 2;
     c.www = c.routine.Current as WWW;
-    return true;
   }
 
   internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine) {
