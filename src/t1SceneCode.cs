@@ -213,6 +213,7 @@ public class t1SceneCode : MonoBehaviour {
 
 	void modifyoxs(int tt, int  x1, string y1) {
 		StopAllCoroutines();
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 		// Exact string match: "Apple" or "apple " against "apple" counts as wrong.
 		if(pubvar.mydic.engword[pubvar.myoptions[0]]==y1) {
 			pubvar.oxs[0,tt]++ ;
@@ -255,7 +256,7 @@ public class t1SceneCode : MonoBehaviour {
 	IEnumerator PlaySingleSound(int whx) {
 		AudioSource 	yaudio	=GetComponent<AudioSource>();
 		// A new AudioSource per press, so repeated presses can play side by side; each is
-		// destroyed after its clip length.
+		// destroyed after its clip length, or on an answer.
 		yaudio					= (AudioSource) gameObject.AddComponent("AudioSource");
 		string			soundFile=pubvar.mydic.fn [pubvar.myoptions[whx]];
 		// The clip must exist under Resources/voices with the fn entry of the word as its name.

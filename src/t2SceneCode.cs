@@ -207,6 +207,7 @@ public class t2SceneCode : MonoBehaviour {
 	void modifyoxs(int tt, int x1) {
 		var xitem5						=	pubvar.xitem+xitembase;
 		StopAllCoroutines();
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 		// Compares word ids, not text, so a choice whose meaning text matches the target but has
 		// another id still counts as wrong.
 		if(pubvar.myoptions[0]==pubvar.myoptions[x1]) {
@@ -231,7 +232,7 @@ public class t2SceneCode : MonoBehaviour {
 	}
 	IEnumerator PlaySingleSound(int whx) {
 		AudioSource 	yaudio	=GetComponent<AudioSource>();
-		// A fresh AudioSource per press; it is destroyed once its clip length has passed.
+		// A fresh AudioSource per press; it is destroyed once its clip length has passed, or on an answer.
 		yaudio					= (AudioSource) gameObject.AddComponent("AudioSource");
 		// whx 0 plays the target word; the clip is loaded from Resources/voices.
 		string			soundFile=pubvar.mydic.fn [pubvar.myoptions[whx]];

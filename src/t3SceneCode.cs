@@ -199,9 +199,10 @@ public class t3SceneCode : MonoBehaviour {
 		int xt = pubvar.xitem+xitembase;
 		
 		
-		// Any pronunciation still playing is cancelled, so its coroutine never reaches the Destroy
-		// call for its AudioSource.
+		// Any pronunciation still playing is cancelled, and the AudioSource its coroutine would
+		// have destroyed is destroyed here.
 		StopAllCoroutines();
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 		// An answer counts as correct when the chosen option's index equals the target index. For
 		// example, pressing 3 with myoptions[3]==myoptions[0] adds to oxs[0,tt].
 		if(pubvar.myoptions[0]==pubvar.myoptions[x1]){

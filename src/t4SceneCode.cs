@@ -269,6 +269,7 @@ public class t4SceneCode : MonoBehaviour {
 		
 		
 		StopAllCoroutines();
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 		if(pubvar.myoptions[0]==pubvar.myoptions[x1]){
 			pubvar.oxs[0,tt]++;
 			pubvar.mypick.rightwrong[xt] = true;

@@ -243,6 +243,7 @@ public class t5SceneCode : MonoBehaviour
 		// Stopping first means a running Play4Sound cannot set a highlight after rePaintBtn clears
 		// them.
 		StopAllCoroutines ();
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 		rePaintBtn();
 	    if (pubvar.myoptions[0] == pubvar.myoptions[x1]) {
 	        pubvar.oxs[0 ,tt ]++;
@@ -268,7 +269,8 @@ public class t5SceneCode : MonoBehaviour
 	/// </summary>
 	IEnumerator Play4Sound(){
 		AudioSource yaudio = GetComponent<AudioSource>();
-		// A fresh AudioSource is added for this run and is destroyed only when the loop finishes.
+		// A fresh AudioSource is added for this run and is destroyed when the loop finishes, or by
+		// modifyoxs when an answer comes first.
 		yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
 	    for ( int i = 1 ; i <= 4 ; i ++){
 		    string soundFile = pubvar.mydic.fn [ pubvar.myoptions[i] ];

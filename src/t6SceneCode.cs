@@ -240,6 +240,7 @@ public class t6SceneCode : MonoBehaviour
 		int xpickid = pubvar.xitem + xitembase; // x=item, xx=test06
 		// Stop before repainting, or a running Play4Sound could highlight a button again.
 		StopAllCoroutines ();
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 		rePaintBtn();
 
 	    if (pubvar.myoptions[0] == pubvar.myoptions[x1]) {
@@ -265,7 +266,8 @@ public class t6SceneCode : MonoBehaviour
 	/// </summary>
 	IEnumerator Play4Sound(){
 		AudioSource yaudio = GetComponent<AudioSource>();
-		// A new AudioSource is added for each run and destroyed only after the loop completes.
+		// A new AudioSource is added for each run and destroyed after the loop completes, or by
+		// modifyoxs when an answer comes first.
 		yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
 	    for ( int i = 1 ; i <= 4 ; i ++){
 		    string soundFile = pubvar.mydic.fn[pubvar.myoptions[i]];

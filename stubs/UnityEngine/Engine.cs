@@ -28,6 +28,7 @@ public class Component : Object {
   public GameObject gameObject;
   internal bool destroyed;
   public T GetComponent<T>() where T : Component => gameObject?.GetComponent<T>();
+  public T[] GetComponents<T>() where T : Component => gameObject.components.OfType<T>().ToArray();
 }
 
 public class Behaviour : Component { }
