@@ -41,6 +41,11 @@ public class myLogin {
             WWW www2Form = new WWW ( pubvar.LoginURL, InvigilatorForm );
             yield return www2Form;
             DBreturnInvigilator = www2Form.text;
+
+            if (www2Form.error != null || DBreturnInvigilator == string.Empty) {
+                pubvar.myMsg = pubvar.StrTable[71];
+                yield break;
+            }
             
             if(DBreturnInvigilator[0] == '-') {
                 if(DBreturnInvigilator[1] == '5') {
@@ -91,6 +96,7 @@ public class myLogin {
 
         if (www.error != null) {
             pubvar.myMsg = pubvar.StrTable[71];
+            yield break;
         }
 
         yield return www2;
@@ -281,8 +287,11 @@ public class myLogin {
                         {
                             pubvar.myMsg = pubvar.StrTable[88];
                         }
-                        
-                        pubvar.myMsg = pubvar.StrTable[91] + (pubvar.numWdLearned + pubvar.numWdDel) + pubvar.StrTable[92];
+                        else
+                        {
+                            pubvar.myMsg = pubvar.StrTable[91] + (pubvar.numWdLearned + pubvar.numWdDel) + pubvar.StrTable[92];
+                        }
+                        yield break;
                     }
                     
                     // Login Success
