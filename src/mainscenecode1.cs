@@ -125,7 +125,7 @@ public class mainscenecode1 : MonoBehaviour {
 
 
 
-        GUI.Label(new Rect(pubvar.deltaW,   680, pubvar.myScreenW, 90), myCopTxt, guiStyle);
+        GUI.Label(new Rect(pubvar.deltaW,   680, pubvar.baseW, 90), myCopTxt, guiStyle);
     }
     
 
