@@ -134,6 +134,7 @@ public class JobTests {
     Assert.Equal(10, pubvar.oxs[0, t]);
     Assert.Equal(0, pubvar.oxs[1, t]);
     Assert.True(pubvar.mypick.rightwrong[10 + (t - 1) * (pubvar.mypicknum - 1)]);
+    Assert.Empty(g.player.scripts[0].GetComponents<AudioSource>());
     g.Click(T(5));
     Assert.Equal("FinalScore", g.scene);
     Assert.Contains(T(58) + t + T(59) + "<color=blue>100</color>", g.output);
@@ -180,8 +181,15 @@ public class JobTests {
 
   [Fact]
   public void LoginToDB_reads_the_server_date_and_ends_in_the_refusal() {
-    using var server = new LoginServer(pubvar.serverBaseAddr);
     var g = new Game();
+    for (pubvar.xmode = 0; pubvar.xmode <= 2; pubvar.xmode += 2) {
+      pubvar.myMsg = string.Empty;
+      g.player.scripts[0].StartCoroutine(new myLogin().LoginToDB("someone@example.org"));
+      g.Do("wait 0.2");
+      Assert.Equal(T(71), pubvar.myMsg);
+      Assert.DoesNotContain("error:", g.output);
+    }
+    using var server = new LoginServer(pubvar.serverBaseAddr);
     pubvar.xmode = 0;
     g.player.scripts[0].StartCoroutine(new myLogin().LoginToDB("someone@example.org"));
     g.Do("wait 0.2");
