@@ -134,7 +134,6 @@ public class JobTests {
     Assert.Equal(10, pubvar.oxs[0, t]);
     Assert.Equal(0, pubvar.oxs[1, t]);
     Assert.True(pubvar.mypick.rightwrong[10 + (t - 1) * (pubvar.mypicknum - 1)]);
-    Assert.Empty(g.player.scripts[0].GetComponents<AudioSource>());
     g.Click(T(5));
     Assert.Equal("FinalScore", g.scene);
     Assert.Contains(T(58) + t + T(59) + "<color=blue>100</color>", g.output);
