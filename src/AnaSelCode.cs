@@ -12,7 +12,7 @@ public class AnaSelCode : MonoBehaviour {
   public Texture t2Icon;
   public Texture t3Icon;
   public GUISkin testGUIskin;
-  private pubvar xxx = new pubvar();
+  private pubvar shared = new pubvar();
   /// <summary>
   /// Slot 0 is never filled or shown, so unit i maps straight to myTxt[i] for i = 1..6.
   /// </summary>
@@ -23,7 +23,7 @@ public class AnaSelCode : MonoBehaviour {
   // Use this for initialization
   void Start() {
     pubvar.myScreenW = Screen.width;
-    xxx.AdjScale();
+    shared.AdjScale();
     pubvar.anaSelectItem = 0;        // 回這頁,就要重設定到最上面
     pubvar.MyYNdiag = false;
 
@@ -158,7 +158,7 @@ public class AnaSelCode : MonoBehaviour {
     // exit button.
     if (pubvar.MyYNdiag) {              // 詢問是否真的要離開
       pubvar.myMsg = pubvar.StrTable[168];
-      xxx.myDrawYNWin();
+      shared.myDrawYNWin();
     }
 
     // The flag is cleared before the scene load so the answer is acted on only once.

@@ -11,7 +11,7 @@ public class CopyrightScene : MonoBehaviour {
   public Texture QRpub;
   public Texture QRWeChat;
   public GUISkin testGUIskin;
-  private pubvar xxx = new pubvar();
+  private pubvar shared = new pubvar();
   private GUIStyle guiStyle = new GUIStyle();        // 基礎樣式
   private GUIStyle guiStyle2 = new GUIStyle();       // 基礎樣式
   private string myMsg3;
@@ -19,7 +19,7 @@ public class CopyrightScene : MonoBehaviour {
 
   // Use this for initialization
   void Start() {
-    xxx.AdjScale();
+    shared.AdjScale();
     myMsg3 = string.Empty;
 
     pubvar.myMsg = pubvar.myTitle + pubvar.StrTable[57] + "\n" + pubvar.myTitle2 + "\nhttp://www.sampleedu.example\nWeChat ID:SampleEdu-China";

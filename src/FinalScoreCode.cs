@@ -11,7 +11,7 @@ public class FinalScoreCode : MonoBehaviour {
   public Texture p2Texture;
   public GUISkin testGUIskin;
   private HHFtimer myTimer = new HHFtimer();
-  private pubvar xxx = new pubvar();
+  private pubvar shared = new pubvar();
   private myLogin xlogin = new myLogin();
   public string stringOfKeyin;             // 設計來收集keyin的字 測試只用一個字
   private GUIStyle guiStyle = new GUIStyle();        // 基礎樣式
@@ -22,7 +22,7 @@ public class FinalScoreCode : MonoBehaviour {
 
   // Use this for initialization
   void Start() {
-    xxx.AdjScale();
+    shared.AdjScale();
     sendStatus = true;
   }
 
@@ -148,7 +148,7 @@ public class FinalScoreCode : MonoBehaviour {
     // the two word counts.
     pubvar.WantToLogut = true;        // 之後登出時,要存檔 量
     pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
-    StartCoroutine(xxx.LoginOnline(pubvar.numOnLine.ToString()));        // 修改為,登入時 紀錄 使用者狀態
+    StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));        // 修改為,登入時 紀錄 使用者狀態
   }
 
   /// <summary>

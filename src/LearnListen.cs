@@ -19,7 +19,7 @@ public class LearnListen : MonoBehaviour {
   private string xy3;
   private bool tmpTogg;
   private string soundFile;
-  private pubvar xxx = new pubvar();
+  private pubvar shared = new pubvar();
   private myLogin xlogin = new myLogin();
   private HHFtimer myTimer = new HHFtimer();
   private int testnum = 1;
@@ -28,14 +28,14 @@ public class LearnListen : MonoBehaviour {
   // Use this for initialization
   void Start() {
     pubvar.myScreenW = Screen.width;
-    xxx.AdjScale();
+    shared.AdjScale();
     // Unit 1's counters are cleared so this drill starts a fresh count.
     pubvar.oxs[0, testnum] = 0;       // outnum[0]= 已回答數   outnum[1]= 不會  outnum[2](reserved):累積使用秒數
     pubvar.oxs[1, testnum] = 0;
     pubvar.oxs[2, testnum] = 0;
     pubvar.xEnd = false;
     pubvar.xitem = 0;                             // 重新來一輪
-    if (xxx.LearnGenItems(true))
+    if (shared.LearnGenItems(true))
       X1test();
     // If no delay was ever set, it defaults to 20 seconds.
     if (pubvar.ListenSecond == 0)
@@ -63,7 +63,7 @@ public class LearnListen : MonoBehaviour {
     // When the countdown runs out, the next word is drawn and the timer is reset, so the drill
     // keeps moving without any input.
     if (myTimer.TestXOver()) {
-      if (xxx.LearnGenItems(true)) {               // 出題   true:第一題 false:下一題
+      if (shared.LearnGenItems(true)) {               // 出題   true:第一題 false:下一題
         X1test();
         pubvar.timeRemaining = pubvar.ListenSecond;
       }
@@ -93,7 +93,7 @@ public class LearnListen : MonoBehaviour {
     GUI.Label(new Rect(pubvar.deltaW + 250, 55, 600, 40), pubvar.myTitle + pubvar.StrTable[57], guiStyle);
     GUI.Label(new Rect(pubvar.deltaW + 250, 105, 600, 40), pubvar.StrTable[115], guiStyle);
     if (GUI.Button(new Rect(pubvar.deltaW + pubvar.baseW - 100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-      xxx.ResetAllmyWin(0);           // x, y, dis, 開啟 說明交談
+      shared.ResetAllmyWin(0);           // x, y, dis, 開啟 說明交談
     }
 
     // 題目
@@ -116,7 +116,7 @@ public class LearnListen : MonoBehaviour {
     // A scrollbar with thumb size 2 on a range of 1 to 22 gives values from 1 to 20. The cast to
     // int drops the fraction. The new delay takes effect at the next timer reset.
     pubvar.ListenSecond = (int)GUI.HorizontalScrollbar(new Rect(pubvar.deltaW + 45, 550, pubvar.myScreenW / 2 - 5, 80), (float)pubvar.ListenSecond, 2.0f, 1.0f, 22.0f);
-    xxx.myDrawWin();
+    shared.myDrawWin();
 
     guiStyle.fontSize = 32;
     if (GUI.Button(new Rect(pubvar.deltaW + 779, 550, 200, 50), btnTexture)) {
@@ -136,13 +136,13 @@ public class LearnListen : MonoBehaviour {
     // 前 後 完成 回主選單
     if (GUI.Button(new Rect(pubvar.deltaW + 45, 625, 200, 50), xy1)) {     //  上一題
       // Previous and next both reset the countdown, so a manual step always gets the full delay.
-      if (xxx.LearnGenItems(false)) {           //  出題   true:第一題 false:下一題
+      if (shared.LearnGenItems(false)) {           //  出題   true:第一題 false:下一題
         X1test();
         pubvar.timeRemaining = pubvar.ListenSecond;
       }
     }
     if (GUI.Button(new Rect(pubvar.deltaW + 290, 625, 200, 50), xy2)) {     //  下一題
-      if (xxx.LearnGenItems(true)) {            //  出題   true:第一題 false:下一題
+      if (shared.LearnGenItems(true)) {            //  出題   true:第一題 false:下一題
         X1test();
         pubvar.timeRemaining = pubvar.ListenSecond;
       }
@@ -150,12 +150,12 @@ public class LearnListen : MonoBehaviour {
     if (GUI.Button(new Rect(pubvar.deltaW + 534, 625, 200, 50), pubvar.StrTable[121])) {   //  前往下一個單元
       // The chosen delay is saved only on this path; going back to the main menu does not save it.
       PlayerPrefs.SetInt("ListenSecond", pubvar.ListenSecond);                    // save 出題 時間
-      xxx.myCloseWin();                 //      交談關掉
+      shared.myCloseWin();                 //      交談關掉
       Application.LoadLevel("selecttestScene");                       // 前往下一個單元
     }
 
     if (GUI.Button(new Rect(pubvar.deltaW + 779, 625, 200, 50), pubvar.StrTable[0])) {    //  回主選單
-      xxx.myCloseWin();                 //      交談關掉
+      shared.myCloseWin();                 //      交談關掉
       Application.LoadLevel("LearnMain");
     }
 
@@ -166,7 +166,7 @@ public class LearnListen : MonoBehaviour {
     pubvar.LowTitle2(guiStyle);
   }
 
-  void X1test() {                //標準做法 透過 xxx.
+  void X1test() {                //標準做法 透過 shared.
     // myoptions[0] is the word being drilled, and its index selects the text in mydic.
     pubvar.xtarget = pubvar.mydic.chnword[pubvar.myoptions[0]];       // 第一答案當題目 螢幕上找答案
     pubvar.xoopt1 = pubvar.mydic.engword[pubvar.myoptions[0]];
@@ -191,7 +191,7 @@ public class LearnListen : MonoBehaviour {
   void saveBeforeLogout() {
     pubvar.WantToLogut = true;        // 之後登出時,要存檔 量
     pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
-    StartCoroutine(xxx.LoginOnline(pubvar.numOnLine.ToString()));        // 修改為,登入時 紀錄 使用者狀態
+    StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));        // 修改為,登入時 紀錄 使用者狀態
   }
 
   void HandlePause() {

@@ -15,17 +15,17 @@ public class LearnMain : MonoBehaviour {
    
     public Texture specIcon;
     public Texture p2Texture;
-    pubvar xxx = new pubvar();
+    pubvar shared = new pubvar();
     myLogin xlogin = new myLogin();
 
     GUIStyle guiStyle = new GUIStyle(); 
     GUIStyle guiStyle2 = new GUIStyle();
     void Start() {
       pubvar.myScreenW = Screen.width;
-      xxx.AdjScale();
+      shared.AdjScale();
 
       xy2 = pubvar.StrTable[122]; xy1 = pubvar.StrTable[123];
-		  StartCoroutine(xxx.LoginOnline(pubvar.numOnLine.ToString()));
+		  StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));
       // Clears oxs rows 0..2 for columns 0..6 before a new lesson.
       for (int i = 0; i <= 6; i++) { pubvar.oxs[0, i]=0; pubvar.oxs[1, i]=0;pubvar.oxs[2, i]=0; }
       StrOfCourse = PlayerPrefs.GetInt("numOfCourse").ToString();
@@ -101,7 +101,7 @@ public class LearnMain : MonoBehaviour {
     }
     void saveBeforeLogout() {
       pubvar.WantToLogut = true; pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
-			StartCoroutine(xxx.LoginOnline(pubvar.numOnLine.ToString()));
+			StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));
     }
     void HandlePause() {
       if (pubvar.LoginSuccessFlag == 1) { saveBeforeLogout(); } else { Application.Quit(); }

@@ -17,17 +17,17 @@ public class LearnSpell : MonoBehaviour {
     AudioSource xaudio; string soundFile; int testnum = 1;
     string xy1, xy2, xy3; public int numOfTimes; 
     public int numOfOKAnswer;
-    pubvar xxx = new pubvar(); myLogin xlogin = new myLogin();
+    pubvar shared = new pubvar(); myLogin xlogin = new myLogin();
     GUIStyle guiStyle = new GUIStyle(); GUIStyle guiStyle2 = new GUIStyle();
 
     void Start() {
       pubvar.myScreenW = Screen.width;
-      xxx.AdjScale();
+      shared.AdjScale();
       numOfTimes = 3;
       numOfOKAnswer = 0;
       // Clears column testnum in the three oxs rows before the first word.
       pubvar.xitem = 0; pubvar.oxs[0, testnum] = 0; pubvar.oxs[1, testnum] = 0; pubvar.oxs[2, testnum] = 0; pubvar.xEnd = false;
-      if (xxx.LearnGenItems(true)) { X1test(); }
+      if (shared.LearnGenItems(true)) { X1test(); }
       xy1 = string.Empty;
     }
     void OnApplicationQuit() { if (pubvar.LoginSuccessFlag == 1) { Application.CancelQuit(); } }
@@ -45,12 +45,12 @@ public class LearnSpell : MonoBehaviour {
       guiStyle.alignment = TextAnchor.MiddleCenter; guiStyle.fontSize = 28; guiStyle.wordWrap = false; guiStyle.normal.textColor = pubvar.myTitleColor;
       GUI.Label(new Rect(pubvar.deltaW + 250, 55, 600, 40), pubvar.myTitle+pubvar.StrTable[57], guiStyle);
       GUI.Label(new Rect(pubvar.deltaW + 250, 105, 600, 40), pubvar.StrTable[132], guiStyle);
-      if (GUI.Button(new Rect(pubvar.deltaW+(float)pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) { xxx.ResetAllmyWin(0); }
+      if (GUI.Button(new Rect(pubvar.deltaW+(float)pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) { shared.ResetAllmyWin(0); }
       // A thumb size of 1 on a 1..11 range lets numOfTimes run 1..10.
       numOfTimes = (int)GUI.HorizontalScrollbar(new Rect(pubvar.deltaW+40, 550, (int)(pubvar.myScreenW / 2 - 5), 40), numOfTimes, 1f, 1f, 11f);
-	    if (GUI.Button(new Rect(pubvar.deltaW+45, 625, 200, 50), pubvar.StrTable[115])) { xxx.myCloseWin(); Application.LoadLevel("LearnListen"); }
-  	  if (GUI.Button(new Rect(pubvar.deltaW+290, 625, 200, 50), pubvar.StrTable[121])) { xxx.myCloseWin(); Application.LoadLevel("selecttestScene"); }
-      if (GUI.Button(new Rect(pubvar.deltaW+779, 625, 200, 50), pubvar.StrTable[0])) { xxx.myCloseWin(); Application.LoadLevel("LearnMain"); }
+	    if (GUI.Button(new Rect(pubvar.deltaW+45, 625, 200, 50), pubvar.StrTable[115])) { shared.myCloseWin(); Application.LoadLevel("LearnListen"); }
+  	  if (GUI.Button(new Rect(pubvar.deltaW+290, 625, 200, 50), pubvar.StrTable[121])) { shared.myCloseWin(); Application.LoadLevel("selecttestScene"); }
+      if (GUI.Button(new Rect(pubvar.deltaW+779, 625, 200, 50), pubvar.StrTable[0])) { shared.myCloseWin(); Application.LoadLevel("LearnMain"); }
       Event e= Event.current;
       // F10 replays the current word, like the button.
       if (GUI.Button(new Rect(pubvar.deltaW+779, 550, 200, 50), btnTexture) || (e.type==EventType.keyDown) && (e.keyCode==KeyCode.F10)) { StartCoroutine(PlaySingleSound(0)); } 
@@ -85,7 +85,7 @@ public class LearnSpell : MonoBehaviour {
         }
       }
       if (!pubvar.xEnd) { xy3 = pubvar.StrTable[136]; }
-      xxx.myDrawWin();
+      shared.myDrawWin();
       pubvar.LowTitle2(guiStyle);
     }
     void X1test() {
@@ -103,8 +103,8 @@ public class LearnSpell : MonoBehaviour {
       if (pubvar.mydic.engword[pubvar.myoptions[0]] == y1) { numOfOKAnswer++; xy1 = pubvar.StrTable[48];} else {xy1 = pubvar.StrTable[137];}
       if (numOfOKAnswer < numOfTimes) {  StartCoroutine(PlaySingleSound(0)); }
       if (numOfOKAnswer >= numOfTimes) { 
-        if (xxx.LearnGenItems(true)) { numOfOKAnswer = 0; X1test();}
-        else { pubvar.xEnd = true; xxx.EndofTestX(tt); }
+        if (shared.LearnGenItems(true)) { numOfOKAnswer = 0; X1test();}
+        else { pubvar.xEnd = true; shared.EndofTestX(tt); }
       }
     }  
     /// <summary>
@@ -119,7 +119,7 @@ public class LearnSpell : MonoBehaviour {
     }
     void saveBeforeLogout() {
       pubvar.WantToLogut = true; pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
-	    StartCoroutine(xxx.LoginOnline(pubvar.numOnLine.ToString()));
+	    StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));
     }
     /// <summary>
     /// When logged in, saves and logs out through the coroutine; otherwise quits.

@@ -24,12 +24,12 @@ public class anaT1Code : MonoBehaviour {
     string soundFile; 
     int testnum = 1;
     string xy1;
-    pubvar xxx = new pubvar(); 
+    pubvar shared = new pubvar(); 
     GUIStyle guiStyle = new GUIStyle(); GUIStyle guiStyle2 = new GUIStyle(); GUIStyle guiStyle4 = new GUIStyle();
     private bool toggleErrOnly = true;
     void Start() {
       pubvar.myScreenW = Screen.width;
-      xxx.AdjScale();
+      shared.AdjScale();
       pubvar.xitem = 1; pubvar.xEnd=false;
       int i=1;
       // Starts on the first item whose rightwrong flag is false.
@@ -82,7 +82,7 @@ public class anaT1Code : MonoBehaviour {
       xy1 = pubvar.xitem>1?pubvar.StrTable[52]:pubvar.StrTable[53];
       if (pubvar.xitem>1) {
 		  	if (GUI.Button(new Rect(pubvar.deltaW+45,625,200,50), xy1, guiStyle2)) {
-          xxx.moveNxtPre(-1, toggleErrOnly, xitembase);
+          shared.moveNxtPre(-1, toggleErrOnly, xitembase);
           // Keeps xitem 1-based; it never drops below 1.
           if (pubvar.xitem > 1) { pubvar.xitem --;  X1test(); }
 			  }
@@ -92,7 +92,7 @@ public class anaT1Code : MonoBehaviour {
       // relabelled.
       if (pubvar.mypick.youranswer[itx+1] != null || pubvar.xitem==pubvar.numWdLearn) { 
 	      if (GUI.Button(new Rect(pubvar.deltaW+290,625,200,50), xy1, guiStyle2)) {
-          xxx.moveNxtPre(1, toggleErrOnly, xitembase);
+          shared.moveNxtPre(1, toggleErrOnly, xitembase);
           // Never steps past numWdLearn.
           if (pubvar.xitem < pubvar.numWdLearn) { pubvar.xitem ++; X1test(); }
 		  }

@@ -5,7 +5,7 @@ public class anaT2Code : MonoBehaviour {
 
 	public GUISkin testGUIskin;
 
-	pubvar xxx=new pubvar();
+	pubvar shared=new pubvar();
 
 	bool allO;
 	public Texture specIcon;
@@ -40,7 +40,7 @@ public class anaT2Code : MonoBehaviour {
 
 	
 		pubvar.myScreenW=Screen.width;	
-		xxx.AdjScale();
+		shared.AdjScale();
 
 		pubvar.xitem=1;
 		pubvar.xEnd=false;
@@ -139,23 +139,23 @@ public class anaT2Code : MonoBehaviour {
 
 
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,200,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(0);
+			shared.ResetAllmyWin(0);
 		}
 
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,300,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(1);
+			shared.ResetAllmyWin(1);
 		}
 
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,345,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(2);
+			shared.ResetAllmyWin(2);
 		}
 
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,390,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(3);
+			shared.ResetAllmyWin(3);
 		}
 
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,435,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(4);
+			shared.ResetAllmyWin(4);
 		}
 
 		guiStyle.normal.textColor=pubvar.mycolor6;
@@ -183,7 +183,7 @@ public class anaT2Code : MonoBehaviour {
 		pubvar.rightAndwrong(40,485,testnum,ix,guiStyle);
 		
 
-		xxx.myDrawWin();
+		shared.myDrawWin();
 		
 		guiStyle2=GUI.skin.button;
 		guiStyle2.fontSize=32;
@@ -195,7 +195,7 @@ public class anaT2Code : MonoBehaviour {
 		if((pubvar.xitem>1)&&GUI.Button(new Rect(pubvar.deltaW+45,625,200,50),xy1,guiStyle2)){
 			// moveNxtPre runs first and may move xitem; the step and reload use whatever value it
 			// leaves.
-			xxx.moveNxtPre(-1,toggleErrOnly,xitembase);
+			shared.moveNxtPre(-1,toggleErrOnly,xitembase);
 			if(pubvar.xitem>1){
 				pubvar.xitem-=1;
 				X2test();
@@ -208,7 +208,7 @@ public class anaT2Code : MonoBehaviour {
 		// appears once the following item has an answer, or on the last item.
 		if((pubvar.mypick.youranswer[ix+1]!=null) || (pubvar.xitem==pubvar.numWdLearn)) { 
 			if(GUI.Button(new Rect(pubvar.deltaW+290,625,200,50),xy1,guiStyle2)){
-				xxx.moveNxtPre(1,toggleErrOnly,xitembase);
+				shared.moveNxtPre(1,toggleErrOnly,xitembase);
 				if(pubvar.xitem<pubvar.numWdLearn){
 					pubvar.xitem+=1;
 					X2test();

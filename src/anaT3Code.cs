@@ -9,7 +9,7 @@ public class anaT3Code : MonoBehaviour {
 
 	public GUISkin testGUIskin;
 
-	pubvar xxx=new pubvar();
+	pubvar shared=new pubvar();
 
 	bool allO;
 	public Texture specIcon;
@@ -47,7 +47,7 @@ public class anaT3Code : MonoBehaviour {
 	
 
 		pubvar.myScreenW=Screen.width;	
-		xxx.AdjScale();
+		shared.AdjScale();
 		
 		pubvar.xitem=1;
 		pubvar.xEnd=false;
@@ -116,23 +116,23 @@ public class anaT3Code : MonoBehaviour {
 		
 
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,200,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(0);
+			shared.ResetAllmyWin(0);
 		}
 		
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,300,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(1);
+			shared.ResetAllmyWin(1);
 		}
 		
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,345,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(2);
+			shared.ResetAllmyWin(2);
 		}
 		
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,390,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(3);
+			shared.ResetAllmyWin(3);
 		}
 		
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100,435,60,40),btn2Texture, testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(4);
+			shared.ResetAllmyWin(4);
 		}
 
 		guiStyle.normal.textColor=pubvar.mycolor6;
@@ -190,7 +190,7 @@ public class anaT3Code : MonoBehaviour {
 	
 		pubvar.rightAndwrong(40,490,testnum,ix,guiStyle);
 		
-		xxx.myDrawWin();
+		shared.myDrawWin();
 
 		guiStyle2=GUI.skin.button;
 		guiStyle2.fontSize=32;
@@ -202,7 +202,7 @@ public class anaT3Code : MonoBehaviour {
 		// The && keeps the Previous button from being drawn on item 1.
 		if((pubvar.xitem>1)&&GUI.Button(new Rect(pubvar.deltaW+45,625,200,50),xy1,guiStyle2)){
 			// moveNxtPre may move xitem first; the step and reload act on the value it leaves.
-			xxx.moveNxtPre(-1,toggleErrOnly,xitembase);
+			shared.moveNxtPre(-1,toggleErrOnly,xitembase);
 			if(pubvar.xitem>1){
 				pubvar.xitem-=1;
 				X3test();
@@ -215,7 +215,7 @@ public class anaT3Code : MonoBehaviour {
 		// past it.
 		if((pubvar.mypick.youranswer[ix+1]!=null) || (pubvar.xitem==pubvar.numWdLearn)) { 
 			if(GUI.Button(new Rect(pubvar.deltaW+290,625,200,50),xy1,guiStyle2)){
-				xxx.moveNxtPre(1,toggleErrOnly,xitembase);
+				shared.moveNxtPre(1,toggleErrOnly,xitembase);
 				if(pubvar.xitem<pubvar.numWdLearn){
 					pubvar.xitem+=1;
 					X3test();

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class myLogin {
-	pubvar xxx = new pubvar();
+	pubvar shared = new pubvar();
 
 	string DBreturnStr = string.Empty;
 	string DBreturnStr2 = string.Empty;

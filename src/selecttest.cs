@@ -8,7 +8,7 @@ public class selecttest : MonoBehaviour {
 	public Texture			specIcon;
 	public Texture			p2Texture;
 	//
-	pubvar					xxx					=new pubvar();
+	pubvar					shared				=new pubvar();
 	myLogin					xlogin				=new myLogin();
 	/// <summary>
 	/// Index 0 is a placeholder 'x'; indexes 1 to 6 hold '1' or '0' for toggleTxt[1] to
@@ -24,8 +24,8 @@ public class selecttest : MonoBehaviour {
 	//------------------------------------------------
 	void Start() {
 		pubvar.myScreenW	=Screen.width;
-		xxx.AdjScale();
-		StartCoroutine(xxx.LoginOnline(pubvar.numOnLine.ToString()));
+		shared.AdjScale();
+		StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));
 		// Clears the counters of all seven test slots, 0 to 6; each test scene later clears only
 		// its own slot.
 		for(int hx=0;hx<=6; hx++) {
@@ -101,7 +101,7 @@ public class selecttest : MonoBehaviour {
 			// 0 is the test number passed from this screen; the test scenes pass their own, 1 or
 			// 2.
 			pubvar.MyYesBtn	=true;
-			xxx.JmpNxtTstScn(0);
+			shared.JmpNxtTstScn(0);
 		}
 		// CANCEL
 		if(GUI.Button(new Rect(pubvar.deltaW+616f,625f,200f,50f), pubvar.StrTable[0], guiSty3)) {
@@ -151,7 +151,7 @@ public class selecttest : MonoBehaviour {
 		// Both values are set before the coroutine starts, so LoginOnline sees them; 120 learned
 		// and 5 deleted give a checksum of 125.
 		pubvar.checksum			=	( pubvar.numWdLearned + pubvar.numWdDel);
-		StartCoroutine (xxx.LoginOnline (pubvar.numOnLine.ToString())) ;
+		StartCoroutine (shared.LoginOnline (pubvar.numOnLine.ToString())) ;
 	}
 
 	//==============

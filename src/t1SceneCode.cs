@@ -21,7 +21,7 @@ public class t1SceneCode : MonoBehaviour {
 
 	string						xy1, xy2, xy3;
 
-	pubvar						xxx				=new pubvar();
+	pubvar						shared			=new pubvar();
 	myLogin						xlogin			=new myLogin();
 
 
@@ -33,7 +33,7 @@ public class t1SceneCode : MonoBehaviour {
 	//----------------
 	void Start() {
 		pubvar.myScreenW	=Screen.width;
-		xxx.AdjScale();
+		shared.AdjScale();
 		//
 		pubvar.xitem						=0;
 		// Only this test's counters are cleared; oxs[0,t] counts right answers and oxs[1,t] wrong
@@ -45,7 +45,7 @@ public class t1SceneCode : MonoBehaviour {
 
 		// When GenItems returns false no question is set up, and xtarget keeps whatever it held
 		// before.
-		if(xxx.GenItems()==true) {
+		if(shared.GenItems()==true) {
 			X1test();
 		}
 		//
@@ -123,7 +123,7 @@ public class t1SceneCode : MonoBehaviour {
 		guiStyle.wordWrap				=false;
 		guiStyle.alignment				=TextAnchor.MiddleLeft;
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-105f,160f,60f,40f), btn2Texture, testGUIskin.customStyles[1]))  {
-			xxx.ResetAllmyWin(0);
+			shared.ResetAllmyWin(0);
 		}
 		//
 		guiStyle.fontSize				=32;
@@ -172,9 +172,9 @@ public class t1SceneCode : MonoBehaviour {
 				stringOfKeyin					=	string.Empty;
 			}
 		}
-		xxx.showRightWrong(410, 550, testnum,guiStyle,numDays);
+		shared.showRightWrong(410, 550, testnum,guiStyle,numDays);
 		//
-		xy2								=xxx.CngBtnTxt(testnum);
+		xy2								=shared.CngBtnTxt(testnum);
 		if( GUI.Button(new Rect(pubvar.deltaW+106f,625f,200f,50f), xy2,  
 		               guiStyle2))
 		{
@@ -183,15 +183,15 @@ public class t1SceneCode : MonoBehaviour {
 			if(pubvar.xEnd==false && pubvar.MyYNdiag==false) {
 				pubvar.MyYNdiag					=	true;
 			}
-			xxx.JmpNxtTstScn(testnum);
+			shared.JmpNxtTstScn(testnum);
 		}
 		// for confirmation
 		if(pubvar.xEnd==false && pubvar.MyYNdiag==true) {
 			pubvar.myMsg					=	pubvar.StrTable[155];
-			xxx.myDrawYNWin();
+			shared.myDrawYNWin();
 		}
 		if(pubvar.MyYesBtn==true) {
-			xxx.JmpNxtTstScn(testnum);
+			shared.JmpNxtTstScn(testnum);
 		}
 		pubvar.LowTitle2(guiStyle);		// always last, it blocks graphic events happening under it
 	}	//======================= end of OnGUI
@@ -208,7 +208,7 @@ public class t1SceneCode : MonoBehaviour {
 		pubvar.mypick.pwid[pubvar.xitem]	=	pubvar.myoptions[0];
 		pubvar.mypick.myopt1num[pubvar.xitem]=	pubvar.myoptions[1];
 		pubvar.mypick.myopt1[pubvar.xitem]	=	pubvar.xoopt1;
-		xxx.myCloseWin();
+		shared.myCloseWin();
 	}
 
 	void modifyoxs(int tt, int  x1, string y1) {
@@ -226,13 +226,13 @@ public class t1SceneCode : MonoBehaviour {
 		}
 		// Recorded under the current xitem before GenItems moves on to the next item.
 		pubvar.mypick.youranswer[pubvar.xitem]	=	y1;
-		if(xxx.GenItems()==true) {
+		if(shared.GenItems()==true) {
 			X1test();
 		}
 		else
 		{
 			pubvar.xEnd					=true;
-			xxx.EndofTestX(tt);
+			shared.EndofTestX(tt);
 		}
 	}
 
@@ -240,7 +240,7 @@ public class t1SceneCode : MonoBehaviour {
 	void saveBeforeLogout () {
 		pubvar.WantToLogut	=true;
 		pubvar.checksum		=	( pubvar.numWdLearned + pubvar.numWdDel);
-		StartCoroutine (xxx.LoginOnline (pubvar.numOnLine.ToString())) ;
+		StartCoroutine (shared.LoginOnline (pubvar.numOnLine.ToString())) ;
 	}
 	//-------------
 	void HandlePause() {

@@ -17,7 +17,7 @@ public class t2SceneCode : MonoBehaviour {
 	//
 	string						xy1, xy2;
 
-	pubvar						xxx				=new pubvar();
+	pubvar						shared			=new pubvar();
 
 
 	// UI 
@@ -33,14 +33,14 @@ public class t2SceneCode : MonoBehaviour {
 	//----------------
 	void Start() {
 		pubvar.myScreenW	=Screen.width;
-		xxx.AdjScale();
+		shared.AdjScale();
 		//
 		pubvar.xitem				=0;
 		pubvar.oxs[0,testnum]		=0;
 		pubvar.oxs[1,testnum]		=0;
 		pubvar.oxs[2,testnum]		=0;
 		pubvar.xEnd					=false;
-		if(xxx.GenItems()==true) {
+		if(shared.GenItems()==true) {
 			X2test();
 		}
 		// The countdown starts from this test's entry in timeLimit.
@@ -94,19 +94,19 @@ public class t2SceneCode : MonoBehaviour {
 		GUI.Label(new Rect(pubvar.deltaW+40f,202f,pubvar.baseW-200f,100f),pubvar.xtarget,guiStyle);
 		//
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100f,200f,60f,40f), btn2Texture, testGUIskin.customStyles[1]))  {
-			xxx.ResetAllmyWin(0);
+			shared.ResetAllmyWin(0);
 		}
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100f,300f,60f,40f), btn2Texture, testGUIskin.customStyles[1]))  {
-			xxx.ResetAllmyWin(1);
+			shared.ResetAllmyWin(1);
 		}
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100f,345f,60f,40f), btn2Texture, testGUIskin.customStyles[1]))  {
-			xxx.ResetAllmyWin(2);
+			shared.ResetAllmyWin(2);
 		}
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100f,390f,60f,40f), btn2Texture, testGUIskin.customStyles[1]))  {
-			xxx.ResetAllmyWin(3);
+			shared.ResetAllmyWin(3);
 		}
 		if(GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100f,435f,60f,40f), btn2Texture, testGUIskin.customStyles[1]))  {
-			xxx.ResetAllmyWin(4);
+			shared.ResetAllmyWin(4);
 		}
 		//
 		guiStyle3					=GUI.skin.button;
@@ -147,9 +147,9 @@ public class t2SceneCode : MonoBehaviour {
 			}
 		}
 		//
-		xxx.showRightWrong(410, 500, testnum,guiStyle,numDays);
+		shared.showRightWrong(410, 500, testnum,guiStyle,numDays);
 		//
-		xy2																	=xxx.CngBtnTxt(testnum);
+		xy2																	=shared.CngBtnTxt(testnum);
 		guiStyle2															=GUI.skin.button;
 		guiStyle2.fontSize													=32;
 		guiStyle2.alignment													=TextAnchor.MiddleCenter;
@@ -161,15 +161,15 @@ public class t2SceneCode : MonoBehaviour {
 			if(pubvar.xEnd==false && pubvar.MyYNdiag==false) {
 				pubvar.MyYNdiag					=	true;
 			}
-			xxx.JmpNxtTstScn(testnum);
+			shared.JmpNxtTstScn(testnum);
 		}
 		// for confirmation
 		if(pubvar.xEnd==false && pubvar.MyYNdiag==true) {
 			pubvar.myMsg					=	pubvar.StrTable[155];
-			xxx.myDrawYNWin();
+			shared.myDrawYNWin();
 		}
 		if(pubvar.MyYesBtn==true) {
-			xxx.JmpNxtTstScn(testnum);
+			shared.JmpNxtTstScn(testnum);
 		}
 		pubvar.LowTitle2(guiStyle);		// always last, it blocks graphic events happening under it
 	}	//======================= end of OnGUI
@@ -221,13 +221,13 @@ public class t2SceneCode : MonoBehaviour {
 		}
 		// Stores the choice number, "1" to "4", not the meaning text.
 		pubvar.mypick.youranswer[xitem5]		=	x1.ToString();
-		if(xxx.GenItems()==true) {
+		if(shared.GenItems()==true) {
 			X2test();
 		}
 		else
 		{
 			pubvar.xEnd					=true;
-			xxx.EndofTestX(tt);
+			shared.EndofTestX(tt);
 		}
 	}
 	IEnumerator PlaySingleSound(int whx) {

@@ -21,7 +21,7 @@ public class t3SceneCode : MonoBehaviour {
 	
 	
 	
-	private pubvar xxx = new pubvar();
+	private pubvar shared = new pubvar();
 	private int testnum = 3;
 	/// <summary>
 	/// Each test owns its own block of mypick slots. This screen's block starts at 2*(mypicknum-1),
@@ -37,7 +37,7 @@ public class t3SceneCode : MonoBehaviour {
 	
 	void Start () {
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale();
+		shared.AdjScale();
 		pubvar.xitem=0;
 		// The three oxs counters for this test are reset on entry. modifyoxs increments rows 0 and
 		// 1, so a second visit starts again from zero.
@@ -47,7 +47,7 @@ public class t3SceneCode : MonoBehaviour {
 		pubvar.xEnd=false;
 		// The first item is built only when GenItems reports one. Otherwise the option strings
 		// stay as they were before.
-		if(xxx.GenItems()){
+		if(shared.GenItems()){
 			X3test();
 		}
 		//TimeLimit
@@ -100,16 +100,16 @@ public class t3SceneCode : MonoBehaviour {
 		guiStyle.normal.textColor = pubvar.mycolor6;
 		
 		if(GUI.Button((new Rect(pubvar.deltaW+pubvar.baseW-100,300, 60,40)), btn2Texture,testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(1);
+			shared.ResetAllmyWin(1);
 		}
 		if(GUI.Button((new Rect(pubvar.deltaW+pubvar.baseW-100,345, 60,40)), btn2Texture,testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(2);
+			shared.ResetAllmyWin(2);
 		}
 		if(GUI.Button((new Rect(pubvar.deltaW+pubvar.baseW-100,390, 60,40)), btn2Texture,testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(3);
+			shared.ResetAllmyWin(3);
 		}
 		if(GUI.Button((new Rect(pubvar.deltaW+pubvar.baseW-100,435, 60,40)), btn2Texture,testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(4);
+			shared.ResetAllmyWin(4);
 		}
 
 
@@ -143,26 +143,26 @@ public class t3SceneCode : MonoBehaviour {
 		
 		
 		guiStyle.fontSize = 32;
-		xxx.showRightWrong(410,500,testnum, guiStyle, numDays);
+		shared.showRightWrong(410,500,testnum, guiStyle, numDays);
 		
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
-		xy2 = xxx.CngBtnTxt(testnum);
+		xy2 = shared.CngBtnTxt(testnum);
 		// If the test is still running, the first click raises the yes/no dialog before
 		// JmpNxtTstScn is called. MyYesBtn then triggers the jump.
 		if(GUI.Button(new Rect((pubvar.deltaW+208),510+115,200,50), xy2,guiStyle2)) {
 			if(!pubvar.xEnd && !pubvar.MyYNdiag) {
 				pubvar.MyYNdiag = true;
 			}
-			xxx.JmpNxtTstScn(testnum);
+			shared.JmpNxtTstScn(testnum);
 		}
 		if(!pubvar.xEnd && pubvar.MyYNdiag){
 			pubvar.myMsg=pubvar.StrTable[155];
-			xxx.myDrawYNWin();
+			shared.myDrawYNWin();
 		}
 		if(pubvar.MyYesBtn){
-			xxx.JmpNxtTstScn(testnum);
+			shared.JmpNxtTstScn(testnum);
 		}
 		pubvar.LowTitle2(guiStyle);
 		
@@ -190,7 +190,7 @@ public class t3SceneCode : MonoBehaviour {
 		pubvar.mypick.myopt3[xt] = pubvar.xoopt3;
 		pubvar.mypick.myopt4num[xt] = pubvar.myoptions[4];
 		pubvar.mypick.myopt4[xt] = pubvar.xoopt4;
-		xxx.myCloseWin();
+		shared.myCloseWin();
 		// The recording plays automatically each time a new item appears.
 		StartCoroutine(PlaySingleSound(0));
 	}
@@ -214,11 +214,11 @@ public class t3SceneCode : MonoBehaviour {
 		}
 		// The answer is stored as the option number "1" to "4", not as the option text.
 		pubvar.mypick.youranswer[xt] = x1.ToString();
-		if(xxx.GenItems()){
+		if(shared.GenItems()){
 			X3test();
 		}else{
 			pubvar.xEnd = true;
-			xxx.EndofTestX(tt);
+			shared.EndofTestX(tt);
 		}
 	}
 	

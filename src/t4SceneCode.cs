@@ -23,7 +23,7 @@ public class t4SceneCode : MonoBehaviour {
 	public int whichrnt;
 	
 	
-	private pubvar xxx = new pubvar();
+	private pubvar shared = new pubvar();
 	private int testnum = 4;
 	/// <summary>
 	/// This screen's block of mypick slots starts at 3*(mypicknum-1), one block after the meaning
@@ -93,13 +93,13 @@ public class t4SceneCode : MonoBehaviour {
 	
 	void Start () {
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale();
+		shared.AdjScale();
 		pubvar.xitem=0;
 		pubvar.oxs[0,testnum]=0;
 		pubvar.oxs[1,testnum]=0;
 		pubvar.oxs[2,testnum]=0;
 		pubvar.xEnd=false;
-		if(xxx.GenItems()){
+		if(shared.GenItems()){
 			X4test();
 		}
 		
@@ -154,16 +154,16 @@ public class t4SceneCode : MonoBehaviour {
 		guiStyle.normal.textColor = pubvar.mycolor6;
 		
 		if(GUI.Button((new Rect(pubvar.deltaW+pubvar.baseW-100,300, 60,40)), btn2Texture,testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(1);
+			shared.ResetAllmyWin(1);
 		}
 		if(GUI.Button((new Rect(pubvar.deltaW+pubvar.baseW-100,345, 60,40)), btn2Texture,testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(2);
+			shared.ResetAllmyWin(2);
 		}
 		if(GUI.Button((new Rect(pubvar.deltaW+pubvar.baseW-100,390, 60,40)), btn2Texture,testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(3);
+			shared.ResetAllmyWin(3);
 		}
 		if(GUI.Button((new Rect(pubvar.deltaW+pubvar.baseW-100,435, 60,40)), btn2Texture,testGUIskin.customStyles[1])){
-			xxx.ResetAllmyWin(4);
+			shared.ResetAllmyWin(4);
 		}
 
 		
@@ -194,24 +194,24 @@ public class t4SceneCode : MonoBehaviour {
 		
 		
 		guiStyle.fontSize = 32;
-		xxx.showRightWrong(410,500,testnum, guiStyle, numDays);
+		shared.showRightWrong(410,500,testnum, guiStyle, numDays);
 		
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
-		xy2 = xxx.CngBtnTxt(testnum);
+		xy2 = shared.CngBtnTxt(testnum);
 		if(GUI.Button(new Rect((pubvar.deltaW+208),510+115,200,50), xy2,guiStyle2)) {
 			if(!pubvar.xEnd && !pubvar.MyYNdiag) {
 				pubvar.MyYNdiag = true;
 			}
-			xxx.JmpNxtTstScn(testnum);
+			shared.JmpNxtTstScn(testnum);
 		}
 		if(!pubvar.xEnd && pubvar.MyYNdiag){
 			pubvar.myMsg=pubvar.StrTable[155];
-			xxx.myDrawYNWin();
+			shared.myDrawYNWin();
 		}
 		if(pubvar.MyYesBtn){
-			xxx.JmpNxtTstScn(testnum);
+			shared.JmpNxtTstScn(testnum);
 		}
 		pubvar.LowTitle2(guiStyle);
 		
@@ -260,7 +260,7 @@ public class t4SceneCode : MonoBehaviour {
 		pubvar.mypick.myopt3[xt] = pubvar.xoopt3;
 		pubvar.mypick.myopt4num[xt] = pubvar.myoptions[4];
 		pubvar.mypick.myopt4[xt] = pubvar.xoopt4;
-		xxx.myCloseWin();
+		shared.myCloseWin();
 		StartCoroutine(PlaySingleSound(0));
 	}
 	void modifyoxs(int tt, int x1){
@@ -278,11 +278,11 @@ public class t4SceneCode : MonoBehaviour {
 			pubvar.mypick.rightwrong[xt] = false;
 		}
 		pubvar.mypick.youranswer[xt] = x1.ToString();
-		if(xxx.GenItems()){
+		if(shared.GenItems()){
 			X4test();
 		}else{
 			pubvar.xEnd = true;
-			xxx.EndofTestX(tt);
+			shared.EndofTestX(tt);
 		}
 	}
 	

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class t5SceneCode : MonoBehaviour
 {
-	pubvar xxx = new pubvar();
+	pubvar shared = new pubvar();
 
 	int numDays;
 
@@ -44,7 +44,7 @@ public class t5SceneCode : MonoBehaviour
 	{
 
     	pubvar.myScreenW = Screen.width;
-    	xxx.AdjScale ();
+    	shared.AdjScale ();
 
 		pubvar.xitem = 0;
 		// Row 0 counts right answers and row 1 wrong ones (see modifyoxs). All three rows restart
@@ -58,7 +58,7 @@ public class t5SceneCode : MonoBehaviour
 		ytmp = pubvar.ytmp_com; // common pic all lang
 
 		// When GenItems returns false no item is loaded, and xtarget keeps whatever value it had.
-		if ( xxx.GenItems() ) {
+		if ( shared.GenItems() ) {
 			X5test ();
 		}
 		pubvar.timeRemaining = pubvar.timeLimit[testnum]; // xx=test05.
@@ -116,7 +116,7 @@ public class t5SceneCode : MonoBehaviour
 
 		// reset button starts
 		if (GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin (0);
+			shared.ResetAllmyWin (0);
 		}
 		// reset button ends
 
@@ -171,13 +171,13 @@ public class t5SceneCode : MonoBehaviour
 
 		guiStyle.fontSize = 32;
 		// numDays is never assigned in this class, so 0 is always passed.
-		xxx.showRightWrong (410, 500, testnum, guiStyle, numDays); // done
+		shared.showRightWrong (410, 500, testnum, guiStyle, numDays); // done
 
 
 		// change button text surface
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
-		xy2 = xxx.CngBtnTxt (testnum);
+		xy2 = shared.CngBtnTxt (testnum);
 
 		if (GUI.Button(new Rect(pubvar.deltaW+208, 625, 200, 50), xy2, guiStyle2)) {
 			rePaintBtn();
@@ -187,17 +187,17 @@ public class t5SceneCode : MonoBehaviour
 				// not the end of test - first time
 				pubvar.MyYNdiag = true;
 			}
-			xxx.JmpNxtTstScn ( testnum );
+			shared.JmpNxtTstScn ( testnum );
 		}
 
 		if (pubvar.xEnd == false && pubvar.MyYNdiag){
 			// open yes/no window to ask for premature termination (not yet end of test)
 			pubvar.myMsg = pubvar.StrTable[155];
-			xxx.myDrawYNWin ();
+			shared.myDrawYNWin ();
 		}
 		if ( pubvar.MyYesBtn ){
 			// user wants to end the test
-			xxx.JmpNxtTstScn ( testnum );
+			shared.JmpNxtTstScn ( testnum );
 		}
 		pubvar.LowTitle2(guiStyle);
 	}
@@ -226,7 +226,7 @@ public class t5SceneCode : MonoBehaviour
 	    pubvar.mypick.myopt4num[xpickid] = pubvar.myoptions[4];
 	    pubvar.mypick.myopt4[xpickid] = pubvar.xoopt4;
 
-		xxx.myCloseWin ();
+		shared.myCloseWin ();
 		StartCoroutine ( Play4Sound () );
 	}
 
@@ -254,11 +254,11 @@ public class t5SceneCode : MonoBehaviour
 	    }
 		// Stored as text, "1" to "4".
 		pubvar.mypick.youranswer[xpickid] = x1.ToString();
-		if (xxx.GenItems ()) {
+		if (shared.GenItems ()) {
 			X5test ();
 		} else {
 			pubvar.xEnd = true;
-			xxx.EndofTestX (tt); // xx=test05
+			shared.EndofTestX (tt); // xx=test05
 		}
 	}
 

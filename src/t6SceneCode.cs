@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class t6SceneCode : MonoBehaviour
 {
-	pubvar xxx = new pubvar();
+	pubvar shared = new pubvar();
 
 	int numDays;
 
@@ -44,7 +44,7 @@ public class t6SceneCode : MonoBehaviour
 	{
 
     	pubvar.myScreenW = Screen.width;
-    	xxx.AdjScale ();
+    	shared.AdjScale ();
 
 		pubvar.xitem = 0;
 		// Row 0 counts right answers and row 1 wrong ones (see modifyoxs). All three rows restart
@@ -59,7 +59,7 @@ public class t6SceneCode : MonoBehaviour
 		// All four play buttons start from the saved plain background before the first playback.
 		rePaintBtn();
 		// When GenItems returns false no item is loaded, and xtarget keeps its earlier value.
-		if ( xxx.GenItems() ) {
+		if ( shared.GenItems() ) {
 			X6test ();
 		}
 		pubvar.timeRemaining = pubvar.timeLimit[testnum]; // xx=test06.
@@ -117,7 +117,7 @@ public class t6SceneCode : MonoBehaviour
 
 		// reset button starts
 		if (GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin (0);
+			shared.ResetAllmyWin (0);
 		}
 		// reset button ends
 
@@ -172,13 +172,13 @@ public class t6SceneCode : MonoBehaviour
 
 		guiStyle.fontSize = 32;
 		// numDays is never assigned here, so 0 is always passed.
-		xxx.showRightWrong (410, 500, testnum, guiStyle, numDays); // done v
+		shared.showRightWrong (410, 500, testnum, guiStyle, numDays); // done v
 
 
 		// change button text surface
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
-		xy2 = xxx.CngBtnTxt (testnum);
+		xy2 = shared.CngBtnTxt (testnum);
 
 		if (GUI.Button(new Rect(pubvar.deltaW+208, 625, 200, 50), xy2, guiStyle2)) {
 			rePaintBtn();
@@ -187,17 +187,17 @@ public class t6SceneCode : MonoBehaviour
 				// not the end of test - first time
 				pubvar.MyYNdiag = true;
 			}
-			xxx.JmpNxtTstScn ( testnum );
+			shared.JmpNxtTstScn ( testnum );
 		}
 
 		if (pubvar.xEnd == false && pubvar.MyYNdiag){
 			// open yes/no window to ask for premature termination (not yet end of test)
 			pubvar.myMsg = pubvar.StrTable[155];
-			xxx.myDrawYNWin ();
+			shared.myDrawYNWin ();
 		}
 		if ( pubvar.MyYesBtn ){
 			// user wants to end the test
-			xxx.JmpNxtTstScn ( testnum );
+			shared.JmpNxtTstScn ( testnum );
 		}
 		pubvar.LowTitle2(guiStyle);
 	}
@@ -226,7 +226,7 @@ public class t6SceneCode : MonoBehaviour
 	    pubvar.mypick.myopt4num[xpickid] = pubvar.myoptions[4];
 	    pubvar.mypick.myopt4[xpickid] = pubvar.xoopt4;
 
-		xxx.myCloseWin ();
+		shared.myCloseWin ();
 		StartCoroutine ( Play4Sound () );
 	}
 
@@ -252,11 +252,11 @@ public class t6SceneCode : MonoBehaviour
 	    }
 		// Stored as text, "1" to "4".
 		pubvar.mypick.youranswer[xpickid] = x1.ToString();
-		if (xxx.GenItems ()) {
+		if (shared.GenItems ()) {
 			X6test ();
 		} else {
 			pubvar.xEnd = true;
-			xxx.EndofTestX (tt); // xx=test06
+			shared.EndofTestX (tt); // xx=test06
 		}
 	}
 

@@ -31,16 +31,16 @@ public class RuleTests {
   public void Choices_are_four_distinct_words_with_the_target_once() {
     pubvar.numWdLearn = 10;
     pubvar.xitem = 0;
-    var xxx = new pubvar();
+    var shared = new pubvar();
     for (int i = 1; i <= 10; i++) {
       pubvar.mypick.pwid[i] = i;
-      Assert.True(xxx.GenItems());
+      Assert.True(shared.GenItems());
       int[] choices = pubvar.myoptions.Skip(1).Take(4).ToArray();
       Assert.Equal(4, choices.Distinct().Count());
       Assert.Single(choices, i);
       Assert.Equal(i, choices[pubvar.myoptions[5] - 1]);
     }
-    Assert.False(xxx.GenItems());
+    Assert.False(shared.GenItems());
   }
 
   [Fact]
