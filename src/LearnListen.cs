@@ -14,8 +14,8 @@ public class LearnListen : MonoBehaviour {
   public Texture btnTexture;
   public Texture btn2Texture;
   private AudioSource xaudio;
-  private string xy1;
-  private string xy2;
+  private string prevBtnTxt;
+  private string nextBtnTxt;
   private string xy3;
   private bool tmpTogg;
   private string soundFile;
@@ -130,18 +130,18 @@ public class LearnListen : MonoBehaviour {
     }
 
 
-    if (pubvar.xitem > 1) { xy1 = pubvar.StrTable[117]; } else { xy1 = pubvar.StrTable[118]; }
-    if (pubvar.xitem < pubvar.numWdLearn) { xy2 = pubvar.StrTable[119]; } else { xy2 = pubvar.StrTable[120]; }
+    if (pubvar.xitem > 1) { prevBtnTxt = pubvar.StrTable[117]; } else { prevBtnTxt = pubvar.StrTable[118]; }
+    if (pubvar.xitem < pubvar.numWdLearn) { nextBtnTxt = pubvar.StrTable[119]; } else { nextBtnTxt = pubvar.StrTable[120]; }
 
     // 前 後 完成 回主選單
-    if (GUI.Button(new Rect(pubvar.deltaW + 45, 625, 200, 50), xy1)) {     //  上一題
+    if (GUI.Button(new Rect(pubvar.deltaW + 45, 625, 200, 50), prevBtnTxt)) {     //  上一題
       // Previous and next both reset the countdown, so a manual step always gets the full delay.
       if (shared.LearnGenItems(false)) {           //  出題   true:第一題 false:下一題
         X1test();
         pubvar.timeRemaining = pubvar.ListenSecond;
       }
     }
-    if (GUI.Button(new Rect(pubvar.deltaW + 290, 625, 200, 50), xy2)) {     //  下一題
+    if (GUI.Button(new Rect(pubvar.deltaW + 290, 625, 200, 50), nextBtnTxt)) {     //  下一題
       if (shared.LearnGenItems(true)) {            //  出題   true:第一題 false:下一題
         X1test();
         pubvar.timeRemaining = pubvar.ListenSecond;

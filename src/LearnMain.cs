@@ -8,7 +8,7 @@ using System;
 public class LearnMain : MonoBehaviour {
 
     public GUISkin testGUIskin;
-    private string xy1, xy2;
+    private string xy1, startBtnTxt;
     private string StrOfCourse;
     private int totalcourse,numOfCourse;
     private float tmp1;
@@ -24,7 +24,7 @@ public class LearnMain : MonoBehaviour {
       pubvar.myScreenW = Screen.width;
       shared.AdjScale();
 
-      xy2 = pubvar.StrTable[122]; xy1 = pubvar.StrTable[123];
+      startBtnTxt = pubvar.StrTable[122]; xy1 = pubvar.StrTable[123];
 		  StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));
       // Clears oxs rows 0..2 for columns 0..6 before a new lesson.
       for (int i = 0; i <= 6; i++) { pubvar.oxs[0, i]=0; pubvar.oxs[1, i]=0;pubvar.oxs[2, i]=0; }
@@ -45,13 +45,13 @@ public class LearnMain : MonoBehaviour {
       guiStyle.alignment = TextAnchor.MiddleCenter; guiStyle.fontSize = 28; guiStyle.wordWrap = false; guiStyle.normal.textColor = pubvar.myTitleColor;
       GUI.Label(new Rect(pubvar.deltaW + 250, 55, 600, 40), pubvar.myTitle + pubvar.StrTable[57], guiStyle);
       guiStyle.fontSize = 40; guiStyle.alignment = TextAnchor.MiddleLeft;
-      if (GUI.Button(new Rect(pubvar.deltaW + 45, 625, 200, 50), xy2)) {
+      if (GUI.Button(new Rect(pubvar.deltaW + 45, 625, 200, 50), startBtnTxt)) {
         // Both are stored so the next Start refills the lesson field from numOfCourse.
         PlayerPrefs.SetInt("numWdLearn", pubvar.myk); PlayerPrefs.SetInt("numOfCourse", numOfCourse);
         // pickNewWords can set numWdLearn to 0. The scene then stays and only the button text
         // changes.
         pubvar.numWdLearn = pubvar.myk; pickNewWords(); if (pubvar.numWdLearn > 0) { pubvar.NewOrOld = false;
-        Application.LoadLevel("LearnSpell"); } else { xy2 = pubvar.StrTable[124]; }
+        Application.LoadLevel("LearnSpell"); } else { startBtnTxt = pubvar.StrTable[124]; }
       }
       guiStyle.normal.textColor = pubvar.mycolor4;
       GUI.Label(new Rect(pubvar.deltaW + 40, 240, pubvar.myScreenW/4, 40), pubvar.StrTable[173] + (pubvar.myint - 1).ToString() , guiStyle);

@@ -15,7 +15,7 @@ public class LearnSpell : MonoBehaviour {
     public Texture btnTexture;
     public Texture btn2Texture;
     AudioSource xaudio; string soundFile; int testnum = 1;
-    string xy1, xy2, xy3; public int numOfTimes; 
+    string answerMsg, xy2, keyinTxt; public int numOfTimes; 
     public int numOfOKAnswer;
     pubvar shared = new pubvar(); myLogin xlogin = new myLogin();
     GUIStyle guiStyle = new GUIStyle(); GUIStyle guiStyle2 = new GUIStyle();
@@ -28,7 +28,7 @@ public class LearnSpell : MonoBehaviour {
       // Clears column testnum in the three oxs rows before the first word.
       pubvar.xitem = 0; pubvar.oxs[0, testnum] = 0; pubvar.oxs[1, testnum] = 0; pubvar.oxs[2, testnum] = 0; pubvar.xEnd = false;
       if (shared.LearnGenItems(true)) { X1test(); }
-      xy1 = string.Empty;
+      answerMsg = string.Empty;
     }
     void OnApplicationQuit() { if (pubvar.LoginSuccessFlag == 1) { Application.CancelQuit(); } }
     void OnApplicationPause(bool pauseStatus) { if (pauseStatus) { HandlePause(); } }
@@ -61,8 +61,8 @@ public class LearnSpell : MonoBehaviour {
       guiStyle.wordWrap=false; guiStyle.normal.textColor = Color.black; guiStyle.fontSize = 32;    
 	    // Shows typed length against target length, so "app" for "apple" reads 3/5. It also shows
 	    // the item number and the required count.
-	    xy3 = pubvar.StrTable[133]+stringOfKeyin.Length+"/"+pubvar.xoopt1.Length+pubvar.StrTable[134]+pubvar.xitem+pubvar.StrTable[135]+numOfTimes;
-	    GUI.Label(new Rect(pubvar.deltaW+40, 420, pubvar.baseW, 32), xy3, guiStyle);
+	    keyinTxt = pubvar.StrTable[133]+stringOfKeyin.Length+"/"+pubvar.xoopt1.Length+pubvar.StrTable[134]+pubvar.xitem+pubvar.StrTable[135]+numOfTimes;
+	    GUI.Label(new Rect(pubvar.deltaW+40, 420, pubvar.baseW, 32), keyinTxt, guiStyle);
 	    guiStyle2 = GUI.skin.textField; guiStyle2.fontSize = 50; guiStyle2.alignment = TextAnchor.MiddleLeft; guiStyle2.hover.textColor = pubvar.mycolor6;
       if (stringOfKeyin == string.Empty) {
         guiStyle2.normal.background = pubvar.aa1;
@@ -75,7 +75,7 @@ public class LearnSpell : MonoBehaviour {
       	// dropped.
       	if (Event.current.command || Event.current.control) { stringOfKeyin = String.Empty; } 
       }
-	    GUI.Label(new Rect(pubvar.deltaW+685, 420, 300, 40), xy1, guiStyle);
+	    GUI.Label(new Rect(pubvar.deltaW+685, 420, 300, 40), answerMsg, guiStyle);
       guiStyle2 = GUI.skin.button; guiStyle2.fontSize = 32; guiStyle2.alignment = TextAnchor.MiddleCenter;
 	    if (!pubvar.xEnd) { 
 	      if (GUI.Button(new Rect(pubvar.deltaW+534,625,200,50), pubvar.StrTable[142], guiStyle2) || e.keyCode==KeyCode.Return) {
@@ -84,7 +84,7 @@ public class LearnSpell : MonoBehaviour {
           stringOfKeyin = string.Empty;
         }
       }
-      if (!pubvar.xEnd) { xy3 = pubvar.StrTable[136]; }
+      if (!pubvar.xEnd) { keyinTxt = pubvar.StrTable[136]; }
       shared.myDrawWin();
       pubvar.LowTitle2(guiStyle);
     }
@@ -100,7 +100,7 @@ public class LearnSpell : MonoBehaviour {
     /// input and EndofTestX is called.
     /// </summary>
     void modifyoxs(int tt, int x1, string y1) {
-      if (pubvar.mydic.engword[pubvar.myoptions[0]] == y1) { numOfOKAnswer++; xy1 = pubvar.StrTable[48];} else {xy1 = pubvar.StrTable[137];}
+      if (pubvar.mydic.engword[pubvar.myoptions[0]] == y1) { numOfOKAnswer++; answerMsg = pubvar.StrTable[48];} else {answerMsg = pubvar.StrTable[137];}
       if (numOfOKAnswer < numOfTimes) {  StartCoroutine(PlaySingleSound(0)); }
       if (numOfOKAnswer >= numOfTimes) { 
         if (shared.LearnGenItems(true)) { numOfOKAnswer = 0; X1test();}

@@ -23,7 +23,7 @@ public class anaT1Code : MonoBehaviour {
     AudioSource xaudio; 
     string soundFile; 
     int testnum = 1;
-    string xy1;
+    string btnTxt;
     pubvar shared = new pubvar(); 
     GUIStyle guiStyle = new GUIStyle(); GUIStyle guiStyle2 = new GUIStyle(); GUIStyle guiStyle4 = new GUIStyle();
     private bool toggleErrOnly = true;
@@ -79,19 +79,19 @@ public class anaT1Code : MonoBehaviour {
       guiStyle.normal.textColor = pubvar.mycolor6;
       pubvar.rightAndwrong(40, 300, testnum, itx, guiStyle); 
       guiStyle2 = GUI.skin.button; guiStyle2.alignment = TextAnchor.MiddleCenter;
-      xy1 = pubvar.xitem>1?pubvar.StrTable[52]:pubvar.StrTable[53];
+      btnTxt = pubvar.xitem>1?pubvar.StrTable[52]:pubvar.StrTable[53];
       if (pubvar.xitem>1) {
-		  	if (GUI.Button(new Rect(pubvar.deltaW+45,625,200,50), xy1, guiStyle2)) {
+		  	if (GUI.Button(new Rect(pubvar.deltaW+45,625,200,50), btnTxt, guiStyle2)) {
           shared.moveNxtPre(-1, toggleErrOnly, xitembase);
           // Keeps xitem 1-based; it never drops below 1.
           if (pubvar.xitem > 1) { pubvar.xitem --;  X1test(); }
 			  }
 		  }
-      xy1 = pubvar.xitem<pubvar.numWdLearn?pubvar.StrTable[54]:pubvar.StrTable[55];
+      btnTxt = pubvar.xitem<pubvar.numWdLearn?pubvar.StrTable[54]:pubvar.StrTable[55];
       // Next appears once the following item has an answer, or on the last item, where it is
       // relabelled.
       if (pubvar.mypick.youranswer[itx+1] != null || pubvar.xitem==pubvar.numWdLearn) { 
-	      if (GUI.Button(new Rect(pubvar.deltaW+290,625,200,50), xy1, guiStyle2)) {
+	      if (GUI.Button(new Rect(pubvar.deltaW+290,625,200,50), btnTxt, guiStyle2)) {
           shared.moveNxtPre(1, toggleErrOnly, xitembase);
           // Never steps past numWdLearn.
           if (pubvar.xitem < pubvar.numWdLearn) { pubvar.xitem ++; X1test(); }

@@ -31,7 +31,7 @@ public class anaT2Code : MonoBehaviour {
 	GUIStyle guiStyle3=new GUIStyle();
 	GUIStyle guiStyle4=new GUIStyle();
 
-	string xy1;
+	string btnTxt;
 
 	bool toggleErrOnly;
 	
@@ -189,10 +189,10 @@ public class anaT2Code : MonoBehaviour {
 		guiStyle2.fontSize=32;
 		guiStyle2.alignment=TextAnchor.MiddleCenter;
 		
-		xy1=(pubvar.xitem>1) ? pubvar.StrTable[52] : pubvar.StrTable[53] ;
+		btnTxt=(pubvar.xitem>1) ? pubvar.StrTable[52] : pubvar.StrTable[53] ;
 		
 		// The && keeps the Previous button from being drawn at all on item 1.
-		if((pubvar.xitem>1)&&GUI.Button(new Rect(pubvar.deltaW+45,625,200,50),xy1,guiStyle2)){
+		if((pubvar.xitem>1)&&GUI.Button(new Rect(pubvar.deltaW+45,625,200,50),btnTxt,guiStyle2)){
 			// moveNxtPre runs first and may move xitem; the step and reload use whatever value it
 			// leaves.
 			shared.moveNxtPre(-1,toggleErrOnly,xitembase);
@@ -202,12 +202,12 @@ public class anaT2Code : MonoBehaviour {
 			}
 		}
 		
-		xy1=(pubvar.xitem<pubvar.numWdLearn)? pubvar.StrTable[54] : pubvar.StrTable[55] ;
+		btnTxt=(pubvar.xitem<pubvar.numWdLearn)? pubvar.StrTable[54] : pubvar.StrTable[55] ;
 
 		// youranswer[ix+1] is read even on the last item, so the array needs a slot past it. Next
 		// appears once the following item has an answer, or on the last item.
 		if((pubvar.mypick.youranswer[ix+1]!=null) || (pubvar.xitem==pubvar.numWdLearn)) { 
-			if(GUI.Button(new Rect(pubvar.deltaW+290,625,200,50),xy1,guiStyle2)){
+			if(GUI.Button(new Rect(pubvar.deltaW+290,625,200,50),btnTxt,guiStyle2)){
 				shared.moveNxtPre(1,toggleErrOnly,xitembase);
 				if(pubvar.xitem<pubvar.numWdLearn){
 					pubvar.xitem+=1;

@@ -36,7 +36,7 @@ public class anaT3Code : MonoBehaviour {
 	GUIStyle guiStyle3=new GUIStyle();
 	GUIStyle guiStyle4=new GUIStyle();
 	
-	string xy1;
+	string btnTxt;
 	
 	/// <summary>
 	/// Start always overwrites this value.
@@ -197,10 +197,10 @@ public class anaT3Code : MonoBehaviour {
 		guiStyle2.alignment=TextAnchor.MiddleCenter;
 
 		
-		xy1=(pubvar.xitem>1) ? pubvar.StrTable[52] : pubvar.StrTable[53] ;
+		btnTxt=(pubvar.xitem>1) ? pubvar.StrTable[52] : pubvar.StrTable[53] ;
 		
 		// The && keeps the Previous button from being drawn on item 1.
-		if((pubvar.xitem>1)&&GUI.Button(new Rect(pubvar.deltaW+45,625,200,50),xy1,guiStyle2)){
+		if((pubvar.xitem>1)&&GUI.Button(new Rect(pubvar.deltaW+45,625,200,50),btnTxt,guiStyle2)){
 			// moveNxtPre may move xitem first; the step and reload act on the value it leaves.
 			shared.moveNxtPre(-1,toggleErrOnly,xitembase);
 			if(pubvar.xitem>1){
@@ -209,12 +209,12 @@ public class anaT3Code : MonoBehaviour {
 			}
 		}
 		
-		xy1=(pubvar.xitem<pubvar.numWdLearn)? pubvar.StrTable[54] : pubvar.StrTable[55] ;
+		btnTxt=(pubvar.xitem<pubvar.numWdLearn)? pubvar.StrTable[54] : pubvar.StrTable[55] ;
 		
 		// youranswer[ix+1] is evaluated even on the last item, so the array must reach one slot
 		// past it.
 		if((pubvar.mypick.youranswer[ix+1]!=null) || (pubvar.xitem==pubvar.numWdLearn)) { 
-			if(GUI.Button(new Rect(pubvar.deltaW+290,625,200,50),xy1,guiStyle2)){
+			if(GUI.Button(new Rect(pubvar.deltaW+290,625,200,50),btnTxt,guiStyle2)){
 				shared.moveNxtPre(1,toggleErrOnly,xitembase);
 				if(pubvar.xitem<pubvar.numWdLearn){
 					pubvar.xitem+=1;

@@ -19,7 +19,7 @@ public class t1SceneCode : MonoBehaviour {
 	public Texture				btnTexture;				// for sound button
 	//
 
-	string						xy1, xy2, xy3;
+	string						xy1, jumpBtnTxt, keyinTxt;
 
 	pubvar						shared			=new pubvar();
 	myLogin						xlogin			=new myLogin();
@@ -130,8 +130,8 @@ public class t1SceneCode : MonoBehaviour {
 		guiStyle.normal.textColor		=pubvar.mycolor6;
 		// Shows typed length against expected length; typing "app" for "apple" reads StrTable[35]
 		// followed by "3/5)".
-		xy3								=pubvar.StrTable[35] + stringOfKeyin.Length + "/" + pubvar.xoopt1.Length+ ")";
-		GUI.Label(new Rect(pubvar.deltaW+40f,330f,pubvar.baseW,32f),xy3,guiStyle);
+		keyinTxt						=pubvar.StrTable[35] + stringOfKeyin.Length + "/" + pubvar.xoopt1.Length+ ")";
+		GUI.Label(new Rect(pubvar.deltaW+40f,330f,pubvar.baseW,32f),keyinTxt,guiStyle);
 		//
 		guiStyle4								=GUI.skin.textField;
 		guiStyle4.fontSize						=50;
@@ -174,8 +174,8 @@ public class t1SceneCode : MonoBehaviour {
 		}
 		shared.showRightWrong(410, 550, testnum,guiStyle,numDays);
 		//
-		xy2								=shared.CngBtnTxt(testnum);
-		if( GUI.Button(new Rect(pubvar.deltaW+106f,625f,200f,50f), xy2,  
+		jumpBtnTxt						=shared.CngBtnTxt(testnum);
+		if( GUI.Button(new Rect(pubvar.deltaW+106f,625f,200f,50f), jumpBtnTxt,  
 		               guiStyle2))
 		{
 			// A first press during a running test only raises the yes/no dialog flag; JmpNxtTstScn

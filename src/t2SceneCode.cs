@@ -15,7 +15,7 @@ public class t2SceneCode : MonoBehaviour {
 	public string 				stringOfKeyin;			// user's typing
 	public Texture				btnTexture;				// for sound button
 	//
-	string						xy1, xy2;
+	string						xy1, jumpBtnTxt;
 
 	pubvar						shared			=new pubvar();
 
@@ -149,11 +149,11 @@ public class t2SceneCode : MonoBehaviour {
 		//
 		shared.showRightWrong(410, 500, testnum,guiStyle,numDays);
 		//
-		xy2																	=shared.CngBtnTxt(testnum);
+		jumpBtnTxt															=shared.CngBtnTxt(testnum);
 		guiStyle2															=GUI.skin.button;
 		guiStyle2.fontSize													=32;
 		guiStyle2.alignment													=TextAnchor.MiddleCenter;
-		if( GUI.Button(new Rect(pubvar.deltaW+208f,625f,200f,50f), xy2,  
+		if( GUI.Button(new Rect(pubvar.deltaW+208f,625f,200f,50f), jumpBtnTxt,  
 		               guiStyle2))
 		{
 			// Same confirmation flow as the typing test: the first press raises the dialog flag,

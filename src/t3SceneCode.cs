@@ -16,7 +16,7 @@ public class t3SceneCode : MonoBehaviour {
 	public string stringOfKeyin;
 	public Texture btnTexture;
 	
-	private string xy1, xy2;
+	private string xy1, jumpBtnTxt;
 	
 	
 	
@@ -148,10 +148,10 @@ public class t3SceneCode : MonoBehaviour {
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
-		xy2 = shared.CngBtnTxt(testnum);
+		jumpBtnTxt = shared.CngBtnTxt(testnum);
 		// If the test is still running, the first click raises the yes/no dialog before
 		// JmpNxtTstScn is called. MyYesBtn then triggers the jump.
-		if(GUI.Button(new Rect((pubvar.deltaW+208),510+115,200,50), xy2,guiStyle2)) {
+		if(GUI.Button(new Rect((pubvar.deltaW+208),510+115,200,50), jumpBtnTxt,guiStyle2)) {
 			if(!pubvar.xEnd && !pubvar.MyYNdiag) {
 				pubvar.MyYNdiag = true;
 			}

@@ -17,7 +17,7 @@ public class t4SceneCode : MonoBehaviour {
 	public string stringOfKeyin;
 	public Texture btnTexture;
 	
-	private string xy1, xy2;
+	private string xy1, jumpBtnTxt;
 	public bool xxflag;
 	public string[] rntstr;
 	public int whichrnt;
@@ -199,8 +199,8 @@ public class t4SceneCode : MonoBehaviour {
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
-		xy2 = shared.CngBtnTxt(testnum);
-		if(GUI.Button(new Rect((pubvar.deltaW+208),510+115,200,50), xy2,guiStyle2)) {
+		jumpBtnTxt = shared.CngBtnTxt(testnum);
+		if(GUI.Button(new Rect((pubvar.deltaW+208),510+115,200,50), jumpBtnTxt,guiStyle2)) {
 			if(!pubvar.xEnd && !pubvar.MyYNdiag) {
 				pubvar.MyYNdiag = true;
 			}

@@ -22,7 +22,7 @@ public class t5SceneCode : MonoBehaviour
 	public Texture btnTexture;
 
 	string xy1;
-	string xy2;
+	string jumpBtnTxt;
 
 	public Texture2D xtmp;
 	public Texture2D ytmp;
@@ -177,9 +177,9 @@ public class t5SceneCode : MonoBehaviour
 		// change button text surface
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
-		xy2 = shared.CngBtnTxt (testnum);
+		jumpBtnTxt = shared.CngBtnTxt (testnum);
 
-		if (GUI.Button(new Rect(pubvar.deltaW+208, 625, 200, 50), xy2, guiStyle2)) {
+		if (GUI.Button(new Rect(pubvar.deltaW+208, 625, 200, 50), jumpBtnTxt, guiStyle2)) {
 			rePaintBtn();
 			// A first press before the test ends raises MyYNdiag, which makes the yes/no window
 			// below draw.

@@ -22,7 +22,7 @@ public class t6SceneCode : MonoBehaviour
 	public Texture btnTexture;
 
 	string xy1;
-	string xy2;
+	string jumpBtnTxt;
 
 	public Texture2D xtmp;
 	public Texture2D ytmp;
@@ -178,9 +178,9 @@ public class t6SceneCode : MonoBehaviour
 		// change button text surface
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
-		xy2 = shared.CngBtnTxt (testnum);
+		jumpBtnTxt = shared.CngBtnTxt (testnum);
 
-		if (GUI.Button(new Rect(pubvar.deltaW+208, 625, 200, 50), xy2, guiStyle2)) {
+		if (GUI.Button(new Rect(pubvar.deltaW+208, 625, 200, 50), jumpBtnTxt, guiStyle2)) {
 			rePaintBtn();
 			// A first press before the end raises MyYNdiag, so the yes/no window below is drawn.
 			if ( pubvar.xEnd == false && pubvar.MyYNdiag == false ){
