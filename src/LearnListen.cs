@@ -17,7 +17,7 @@ public class LearnListen : MonoBehaviour {
   private string prevBtnTxt;
   private string nextBtnTxt;
   private string xy3;
-  private bool tmpTogg;
+  private bool replayOn;
   private string soundFile;
   private pubvar shared = new pubvar();
   private myLogin xlogin = new myLogin();
@@ -69,7 +69,7 @@ public class LearnListen : MonoBehaviour {
       }
     }
     // With Replay switched on, reaching the last word sets xitem back to 0 and the round loops.
-    if (tmpTogg && pubvar.xitem == pubvar.numWdLearn)             // 答案不管上一題 目前題目已經最後一題了
+    if (replayOn && pubvar.xitem == pubvar.numWdLearn)             // 答案不管上一題 目前題目已經最後一題了
       pubvar.xitem = 0;
   }
 
@@ -160,7 +160,7 @@ public class LearnListen : MonoBehaviour {
     }
 
     // 可原地重來
-    tmpTogg = GUI.Toggle(new Rect(pubvar.deltaW + 430, 500, 40, 40), tmpTogg, "Replay", testGUIskin.customStyles[0]);
+    replayOn = GUI.Toggle(new Rect(pubvar.deltaW + 430, 500, 40, 40), replayOn, "Replay", testGUIskin.customStyles[0]);
 
 
     pubvar.LowTitle2(guiStyle);

@@ -11,7 +11,7 @@ public class LearnMain : MonoBehaviour {
     private string xy1, startBtnTxt;
     private string StrOfCourse;
     private int totalcourse,numOfCourse;
-    private float tmp1;
+    private float parsedCourse;
    
     public Texture specIcon;
     public Texture p2Texture;
@@ -71,8 +71,8 @@ public class LearnMain : MonoBehaviour {
 			GUI.Label(new Rect(pubvar.deltaW + 370, 390, 30, 70), pubvar.StrTable[176]+"?", guiStyle);
 			// Non-numbers give lesson 1. Numbers round to the nearest integer with halves to even
 			// ("2.5" gives 2), then clamp to 1..totalcourse.
-			if (!float.TryParse(StrOfCourse, out tmp1)) { numOfCourse = 1; }  else {
-			  numOfCourse = Convert.ToInt32(tmp1); if (numOfCourse <= 0) { numOfCourse = 1; }
+			if (!float.TryParse(StrOfCourse, out parsedCourse)) { numOfCourse = 1; }  else {
+			  numOfCourse = Convert.ToInt32(parsedCourse); if (numOfCourse <= 0) { numOfCourse = 1; }
 			  if (numOfCourse > totalcourse) { numOfCourse = totalcourse; }
       }
       if (GUI.Button(new Rect(pubvar.deltaW + 779, 625, 200, 50), pubvar.StrTable[33])) {

@@ -16,7 +16,7 @@ public class mainscenecode1 : MonoBehaviour {
     public Texture specIcon;
     public GUISkin testGUIskin;
     public Texture p2Texture;
-    int tmpTogg;
+    int savePwd;
     GUIStyle guiStyle = new GUIStyle(), guiStyle3, guiStyle4;
 
 	
@@ -71,8 +71,8 @@ public class mainscenecode1 : MonoBehaviour {
 
             PlayerPrefs.SetString ("PlayerEmail", pubvar.stringOfEmail);
             
-            PlayerPrefs.SetInt ("SavePwd", tmpTogg);
-            if (tmpTogg != 0) {
+            PlayerPrefs.SetInt ("SavePwd", savePwd);
+            if (savePwd != 0) {
                 PlayerPrefs.SetString ("stringOfPwd", pubvar.stringOfPwd);
             } else {
                 PlayerPrefs.DeleteKey ("stringOfPwd");

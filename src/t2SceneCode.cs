@@ -187,17 +187,17 @@ public class t2SceneCode : MonoBehaviour {
 		pubvar.xoopt3					=	pubvar.mydic.chnword[pubvar.myoptions[3]];
 		pubvar.xoopt4					=	pubvar.mydic.chnword[pubvar.myoptions[4]];
 		// Records go at xitem plus xitembase rather than at xitem as in the typing test.
-		var xitem4						=	pubvar.xitem+xitembase;
-		pubvar.mypick.tx[xitem4]	=	pubvar.myoptions[5];
-		pubvar.mypick.pwid[xitem4]	=	pubvar.myoptions[0];
-		pubvar.mypick.myopt1num[xitem4]=	pubvar.myoptions[1];
-		pubvar.mypick.myopt1[xitem4]	=	pubvar.xoopt1;
-		pubvar.mypick.myopt2num[xitem4]=	pubvar.myoptions[2];
-		pubvar.mypick.myopt2[xitem4]	=	pubvar.xoopt2;
-		pubvar.mypick.myopt3num[xitem4]=	pubvar.myoptions[3];
-		pubvar.mypick.myopt3[xitem4]	=	pubvar.xoopt3;
-		pubvar.mypick.myopt4num[xitem4]=	pubvar.myoptions[4];
-		pubvar.mypick.myopt4[xitem4]	=	pubvar.xoopt4;
+		var xpickid						=	pubvar.xitem+xitembase;
+		pubvar.mypick.tx[xpickid]	=	pubvar.myoptions[5];
+		pubvar.mypick.pwid[xpickid]	=	pubvar.myoptions[0];
+		pubvar.mypick.myopt1num[xpickid]=	pubvar.myoptions[1];
+		pubvar.mypick.myopt1[xpickid]	=	pubvar.xoopt1;
+		pubvar.mypick.myopt2num[xpickid]=	pubvar.myoptions[2];
+		pubvar.mypick.myopt2[xpickid]	=	pubvar.xoopt2;
+		pubvar.mypick.myopt3num[xpickid]=	pubvar.myoptions[3];
+		pubvar.mypick.myopt3[xpickid]	=	pubvar.xoopt3;
+		pubvar.mypick.myopt4num[xpickid]=	pubvar.myoptions[4];
+		pubvar.mypick.myopt4[xpickid]	=	pubvar.xoopt4;
 	}
 
 	//
@@ -205,22 +205,22 @@ public class t2SceneCode : MonoBehaviour {
 	// x1=1 ~4
 	//
 	void modifyoxs(int tt, int x1) {
-		var xitem5						=	pubvar.xitem+xitembase;
+		var xpickid						=	pubvar.xitem+xitembase;
 		StopAllCoroutines();
 		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 		// Compares word ids, not text, so a choice whose meaning text matches the target but has
 		// another id still counts as wrong.
 		if(pubvar.myoptions[0]==pubvar.myoptions[x1]) {
 			pubvar.oxs[0,tt]++ ;
-			pubvar.mypick.rightwrong[xitem5]		=	true;
+			pubvar.mypick.rightwrong[xpickid]		=	true;
 		}
 		else
 		{
 			pubvar.oxs[1,tt]++ ;
-			pubvar.mypick.rightwrong[xitem5]		=	false;
+			pubvar.mypick.rightwrong[xpickid]		=	false;
 		}
 		// Stores the choice number, "1" to "4", not the meaning text.
-		pubvar.mypick.youranswer[xitem5]		=	x1.ToString();
+		pubvar.mypick.youranswer[xpickid]		=	x1.ToString();
 		if(shared.GenItems()==true) {
 			X2test();
 		}
