@@ -155,7 +155,7 @@ public class FinalScoreCode : MonoBehaviour {
   /// When logged in, progress is saved instead of quitting; otherwise the app quits.
   /// </summary>
   void HandlePause() {
-    if ((pubvar.LoginSuccessFlag == 1))                 // 居市場委託要求紀錄學習狀態
+    if (pubvar.LoginSuccessFlag == 1)                   // 居市場委託要求紀錄學習狀態
       saveBeforeLogout();
     else
       Application.Quit();         // OnApplicationQuit will automatic after back to app.

@@ -30,8 +30,7 @@ public class HHFtimer : MonoBehaviour {
   public string timeStr(float timenum) {
     int h = (int)(timenum / 60);
     int m = (int)(timenum % 60);
-    string x = h.ToString("00") + ":" + m.ToString("00");
-    return x;
+    return h.ToString("00") + ":" + m.ToString("00");
   }
 
 } // 程式結尾HHF-timer

@@ -115,7 +115,7 @@ public class LearnListen : MonoBehaviour {
     guiStyle.normal.textColor = Color.black;
     // A scrollbar with thumb size 2 on a range of 1 to 22 gives values from 1 to 20. The cast to
     // int drops the fraction. The new delay takes effect at the next timer reset.
-    pubvar.ListenSecond = (int)GUI.HorizontalScrollbar(new Rect(pubvar.deltaW + 45, 550, pubvar.myScreenW / 2 - 5, 80), (float)pubvar.ListenSecond, 2.0f, 1.0f, 22.0f);
+    pubvar.ListenSecond = (int)GUI.HorizontalScrollbar(new Rect(pubvar.deltaW + 45, 550, pubvar.myScreenW / 2 - 5, 80), pubvar.ListenSecond, 2.0f, 1.0f, 22.0f);
     shared.myDrawWin();
 
     guiStyle.fontSize = 32;
@@ -176,8 +176,7 @@ public class LearnListen : MonoBehaviour {
   IEnumerator PlaySingleSound(int whx) {           // whx: 0=題目 1之後是錯誤選項
     // Each play adds its own AudioSource, so fast repeats play over each other instead of cutting
     // off.
-    AudioSource yaudio = GetComponent<AudioSource>();
-    yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+    AudioSource yaudio = gameObject.AddComponent<AudioSource>();
     string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];        // 第一答案當題目 螢幕上找答案
     // The clip is loaded from Resources/voices by the word's file name. The wait below reads
     // clip.length, so the clip must exist.
@@ -195,7 +194,7 @@ public class LearnListen : MonoBehaviour {
   }
 
   void HandlePause() {
-    if ((pubvar.LoginSuccessFlag == 1))                 // 居市場委託要求紀錄學習狀態
+    if (pubvar.LoginSuccessFlag == 1)                   // 居市場委託要求紀錄學習狀態
       saveBeforeLogout();
     else
       Application.Quit();         // OnApplicationQuit will automatic after back to app.

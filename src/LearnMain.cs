@@ -59,7 +59,7 @@ public class LearnMain : MonoBehaviour {
       if (pubvar.myk <= 0) { pubvar.myk = 10; }
 		  // Word ids run 1..myint-1. With myint 101 and myk 30 this gives ceil(100/30) = 4
 		  // lessons, the last holding 10 words.
-		  totalcourse = (int)System.Math.Ceiling((decimal)(pubvar.myint-1) / (decimal)pubvar.myk);
+		  totalcourse = (int)System.Math.Ceiling((decimal)(pubvar.myint-1) / pubvar.myk);
 		  GUI.Label(new Rect(pubvar.deltaW + 40, 290, pubvar.myScreenW / 4, 40), pubvar.StrTable[174] + pubvar.myk + pubvar.StrTable[175] + totalcourse.ToString() + pubvar.StrTable[176], guiStyle);
 		  // The thumb size 30 is taken off the right end, so myk runs 10 .. (myint-1)/5+1. With
 		  // 100 words that is 10..21.

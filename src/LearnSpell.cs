@@ -45,9 +45,9 @@ public class LearnSpell : MonoBehaviour {
       guiStyle.alignment = TextAnchor.MiddleCenter; guiStyle.fontSize = 28; guiStyle.wordWrap = false; guiStyle.normal.textColor = pubvar.myTitleColor;
       GUI.Label(new Rect(pubvar.deltaW + 250, 55, 600, 40), pubvar.myTitle+pubvar.StrTable[57], guiStyle);
       GUI.Label(new Rect(pubvar.deltaW + 250, 105, 600, 40), pubvar.StrTable[132], guiStyle);
-      if (GUI.Button(new Rect(pubvar.deltaW+(float)pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) { shared.ResetAllmyWin(0); }
+      if (GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) { shared.ResetAllmyWin(0); }
       // A thumb size of 1 on a 1..11 range lets numOfTimes run 1..10.
-      numOfTimes = (int)GUI.HorizontalScrollbar(new Rect(pubvar.deltaW+40, 550, (int)(pubvar.myScreenW / 2 - 5), 40), numOfTimes, 1f, 1f, 11f);
+      numOfTimes = (int)GUI.HorizontalScrollbar(new Rect(pubvar.deltaW+40, 550, pubvar.myScreenW / 2 - 5, 40), numOfTimes, 1f, 1f, 11f);
 	    if (GUI.Button(new Rect(pubvar.deltaW+45, 625, 200, 50), pubvar.StrTable[115])) { shared.myCloseWin(); Application.LoadLevel("LearnListen"); }
   	  if (GUI.Button(new Rect(pubvar.deltaW+290, 625, 200, 50), pubvar.StrTable[121])) { shared.myCloseWin(); Application.LoadLevel("selecttestScene"); }
       if (GUI.Button(new Rect(pubvar.deltaW+779, 625, 200, 50), pubvar.StrTable[0])) { shared.myCloseWin(); Application.LoadLevel("LearnMain"); }
@@ -55,9 +55,9 @@ public class LearnSpell : MonoBehaviour {
       // F10 replays the current word, like the button.
       if (GUI.Button(new Rect(pubvar.deltaW+779, 550, 200, 50), btnTexture) || (e.type==EventType.keyDown) && (e.keyCode==KeyCode.F10)) { StartCoroutine(PlaySingleSound(0)); } 
       guiStyle.wordWrap=true; guiStyle.alignment = TextAnchor.UpperLeft; guiStyle.fontSize = 32; guiStyle.normal.textColor = Color.black; 
-      GUI.Label(new Rect(pubvar.deltaW+40, 150, (int)(pubvar.myScreenW - 5), 60), pubvar.xoopt1, guiStyle);
+      GUI.Label(new Rect(pubvar.deltaW+40, 150, pubvar.myScreenW - 5, 60), pubvar.xoopt1, guiStyle);
       guiStyle.fontSize = 32;
-      GUI.Label(new Rect(pubvar.deltaW+40, 220, (int)(pubvar.myScreenW - 200), 200), pubvar.xtarget, guiStyle);
+      GUI.Label(new Rect(pubvar.deltaW+40, 220, pubvar.myScreenW - 200, 200), pubvar.xtarget, guiStyle);
       guiStyle.wordWrap=false; guiStyle.normal.textColor = Color.black; guiStyle.fontSize = 32;    
 	    // Shows typed length against target length, so "app" for "apple" reads 3/5. It also shows
 	    // the item number and the required count.
@@ -112,8 +112,7 @@ public class LearnSpell : MonoBehaviour {
     /// overlap.
     /// </summary>
     IEnumerator PlaySingleSound(int whx) {
-      AudioSource yaudio = gameObject.GetComponent<AudioSource>();
-      yaudio = (AudioSource) gameObject.AddComponent("AudioSource");
+      AudioSource yaudio = (AudioSource) gameObject.AddComponent("AudioSource");
       string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
       yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile); yaudio.Play(); yield return new WaitForSeconds(yaudio.clip.length); Destroy(yaudio);
     }

@@ -110,8 +110,7 @@ public class anaT1Code : MonoBehaviour {
     /// clip length.
     /// </summary>
     IEnumerator PlaySingleSound(string ysoundFile) {
-      AudioSource yaudio = gameObject.GetComponent<AudioSource>();
-      yaudio = (AudioSource) gameObject.AddComponent("AudioSource");
+      AudioSource yaudio = (AudioSource) gameObject.AddComponent("AudioSource");
    	  yaudio.clip = (AudioClip)Resources.Load("voices/" + ysoundFile); yaudio.Play(); yield return new WaitForSeconds(yaudio.clip.length); Destroy(yaudio);
     }
 }

@@ -237,11 +237,10 @@ public class anaT2Code : MonoBehaviour {
 
 	private IEnumerator PlaySingleSound(string ysoundFile) {
 
-		AudioSource yaudio = GetComponent<AudioSource>();
 
 		// Each play adds its own AudioSource, so repeated presses overlap. It is removed once the
 		// clip's length has passed.
-		yaudio = gameObject.AddComponent<AudioSource>();
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 
 		// The clip must exist under Resources/voices, since its length is read without a check.
 		yaudio.clip = (AudioClip) Resources.Load("voices/"+ysoundFile);

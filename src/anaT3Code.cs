@@ -252,11 +252,10 @@ public class anaT3Code : MonoBehaviour {
 
 	private IEnumerator PlaySingleSound(string ysoundFile) {
 
-		AudioSource yaudio = GetComponent<AudioSource>();
 
 		// Each call adds a fresh AudioSource, so sounds can overlap. It is destroyed after the
 		// clip's length.
-		yaudio = gameObject.AddComponent<AudioSource>();
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 
 		// The clip must exist under Resources/voices, since its length is read unchecked.
 		yaudio.clip = (AudioClip) Resources.Load("voices/"+ysoundFile);

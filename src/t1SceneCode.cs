@@ -114,7 +114,7 @@ public class t1SceneCode : MonoBehaviour {
 		guiStyle.normal.textColor		=pubvar.mycolor2;
 		guiStyle.alignment				=TextAnchor.UpperLeft;
 		guiStyle.fontSize				=32;
-		GUI.Label(new Rect(pubvar.deltaW+40f,160f,pubvar.baseW-200f,36f),"Question:"+"",guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+40f,160f,pubvar.baseW-200f,36f),"Question:",guiStyle);
 		//
 		guiStyle.normal.textColor		=pubvar.mycolor6;
 		guiStyle.fontSize				=32;
@@ -254,10 +254,9 @@ public class t1SceneCode : MonoBehaviour {
 	}
 	//-----
 	IEnumerator PlaySingleSound(int whx) {
-		AudioSource 	yaudio	=GetComponent<AudioSource>();
 		// A new AudioSource per press, so repeated presses can play side by side; each is
 		// destroyed after its clip length, or on an answer.
-		yaudio					= (AudioSource) gameObject.AddComponent("AudioSource");
+		AudioSource 	yaudio	= (AudioSource) gameObject.AddComponent("AudioSource");
 		string			soundFile=pubvar.mydic.fn [pubvar.myoptions[whx]];
 		// The clip must exist under Resources/voices with the fn entry of the word as its name.
 		yaudio.clip				= (AudioClip)  Resources.Load("voices/"+soundFile  );

@@ -87,7 +87,7 @@ public class t2SceneCode : MonoBehaviour {
 		//
 		guiStyle.alignment				=TextAnchor.UpperLeft;
 		guiStyle.normal.textColor		=pubvar.mycolor2;
-		GUI.Label(new Rect(pubvar.deltaW+40f,160f,pubvar.baseW-200f,36f),"Question:"+"",guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+40f,160f,pubvar.baseW-200f,36f),"Question:",guiStyle);
 		//
 		guiStyle.normal.textColor		=pubvar.mycolor6;
 		guiStyle.fontSize				=32;
@@ -114,7 +114,7 @@ public class t2SceneCode : MonoBehaviour {
 		guiStyle3.alignment				=TextAnchor.MiddleLeft;
 		guiStyle.wordWrap				=false;
 		//
-		GUI.Label(new Rect(pubvar.deltaW+35f,300f,65f,40f),"1."+"",guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+35f,300f,65f,40f),"1.",guiStyle);
 		// A click or the matching digit key, on the main row or the keypad, picks a choice;
 		// nothing is scored once xEnd is true.
 		if(GUI.Button(new Rect(pubvar.deltaW+65f,300f,pubvar.baseW-170f,40f), pubvar.xoopt1, testGUIskin.customStyles[1])  
@@ -124,7 +124,7 @@ public class t2SceneCode : MonoBehaviour {
 			}
 		}
 		//
-		GUI.Label(new Rect(pubvar.deltaW+35f,345f,65f,40f),"2."+"",guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+35f,345f,65f,40f),"2.",guiStyle);
 		if(GUI.Button(new Rect(pubvar.deltaW+65f,345f,pubvar.baseW-170f,40f), pubvar.xoopt2, testGUIskin.customStyles[1])  
 		     || (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha2 || e.keyCode == KeyCode.Keypad2))) {
 			if(pubvar.xEnd==false) {
@@ -132,14 +132,14 @@ public class t2SceneCode : MonoBehaviour {
 			}
 		}
 		//
-		GUI.Label(new Rect(pubvar.deltaW+35f,390f,65f,40f),"3."+"",guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+35f,390f,65f,40f),"3.",guiStyle);
 		if(GUI.Button(new Rect(pubvar.deltaW+65f,390f,pubvar.baseW-170f,40f), pubvar.xoopt3, testGUIskin.customStyles[1])  
 		     || (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha3 || e.keyCode == KeyCode.Keypad3))) {
 			if(pubvar.xEnd==false) {
 				modifyoxs(testnum, 3);			
 			}
 		}
-		GUI.Label(new Rect(pubvar.deltaW+35f,435f,65f,40f),"4."+"",guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+35f,435f,65f,40f),"4.",guiStyle);
 		if(GUI.Button(new Rect(pubvar.deltaW+65f,435f,pubvar.baseW-170f,40f), pubvar.xoopt4, testGUIskin.customStyles[1])  
 		     || (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha4 || e.keyCode == KeyCode.Keypad4))) {
 			if(pubvar.xEnd==false) {
@@ -231,9 +231,8 @@ public class t2SceneCode : MonoBehaviour {
 		}
 	}
 	IEnumerator PlaySingleSound(int whx) {
-		AudioSource 	yaudio	=GetComponent<AudioSource>();
 		// A fresh AudioSource per press; it is destroyed once its clip length has passed, or on an answer.
-		yaudio					= (AudioSource) gameObject.AddComponent("AudioSource");
+		AudioSource 	yaudio	= (AudioSource) gameObject.AddComponent("AudioSource");
 		// whx 0 plays the target word; the clip is loaded from Resources/voices.
 		string			soundFile=pubvar.mydic.fn [pubvar.myoptions[whx]];
 		yaudio.clip				= (AudioClip)  Resources.Load("voices/"+soundFile  );

@@ -224,10 +224,9 @@ public class t3SceneCode : MonoBehaviour {
 	
 	//read voice
 	IEnumerator PlaySingleSound(int whx) {
-		AudioSource yaudio = GetComponent<AudioSource>();
 		// A new AudioSource is added on every call, so overlapping plays each get their own
 		// source.
-		yaudio = (AudioSource)gameObject.AddComponent("AudioSource");
+		AudioSource yaudio = (AudioSource)gameObject.AddComponent("AudioSource");
 		string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
 		yaudio.clip = (AudioClip) Resources.Load("voices/"+soundFile);
 		yaudio.Play();

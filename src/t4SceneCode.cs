@@ -288,8 +288,7 @@ public class t4SceneCode : MonoBehaviour {
 	
 	//read voice
 	IEnumerator PlaySingleSound(int whx) {
-		AudioSource yaudio = GetComponent<AudioSource>();
-		yaudio = (AudioSource)gameObject.AddComponent("AudioSource");
+		AudioSource yaudio = (AudioSource)gameObject.AddComponent("AudioSource");
 		string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
 		yaudio.clip = (AudioClip) Resources.Load("voices/"+soundFile);
 		yaudio.Play();
@@ -326,13 +325,13 @@ public class t4SceneCode : MonoBehaviour {
 		// Other characters add nothing. For "cat", position 0 gives "kat", "chat" and "ciat".
 		for(int i=0; i<lenx; i++){
 			char tchar = mystr[i];
-			tempint = (int)tchar;
-			if((int)tchar<=122 && (int)tchar>=97){
+			tempint = tchar;
+			if(tchar<=122 && tchar>=97){
 				fakestr[xint++] = mystr.Substring(0,i)+faketable[tempint-97,1]+mystr.Substring(i+1,lenx-i-1);
 				fakestr[xint++] = mystr.Substring(0,i)+faketable[tempint-97,2]+mystr.Substring(i+1,lenx-i-1);
 				fakestr[xint++] = mystr.Substring(0,i)+faketable[tempint-97,3]+mystr.Substring(i+1,lenx-i-1);
 			}
-			if((int)tchar<=90 && (int)tchar>=65){
+			if(tchar<=90 && tchar>=65){
 				fakestr[xint++] = mystr.Substring(0,i)+faketable[tempint-65,1].ToUpper()+mystr.Substring(i+1,lenx-i-1);
 				fakestr[xint++] = mystr.Substring(0,i)+faketable[tempint-65,2].ToUpper()+mystr.Substring(i+1,lenx-i-1);
 				fakestr[xint++] = mystr.Substring(0,i)+faketable[tempint-65,3].ToUpper()+mystr.Substring(i+1,lenx-i-1);

@@ -268,10 +268,9 @@ public class t5SceneCode : MonoBehaviour
 	/// starts when the last one ends.
 	/// </summary>
 	IEnumerator Play4Sound(){
-		AudioSource yaudio = GetComponent<AudioSource>();
 		// A fresh AudioSource is added for this run and is destroyed when the loop finishes, or by
 		// modifyoxs when an answer comes first.
-		yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 	    for ( int i = 1 ; i <= 4 ; i ++){
 		    string soundFile = pubvar.mydic.fn [ pubvar.myoptions[i] ];
 			// The clip name has no extension and is looked up under a Resources/voices folder.
@@ -307,8 +306,7 @@ public class t5SceneCode : MonoBehaviour
 	/// sequence.
 	/// </summary>
 	IEnumerator PlaySingleSound ( int whx ){
-		AudioSource yaudio = GetComponent<AudioSource>();
-		yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 	    string soundFile = pubvar.mydic.fn [ pubvar.myoptions[whx] ];
 		yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
 		yaudio.Play();

@@ -265,10 +265,9 @@ public class t6SceneCode : MonoBehaviour
 	/// previous one. Each wait equals the clip length.
 	/// </summary>
 	IEnumerator Play4Sound(){
-		AudioSource yaudio = GetComponent<AudioSource>();
 		// A new AudioSource is added for each run and destroyed after the loop completes, or by
 		// modifyoxs when an answer comes first.
-		yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 	    for ( int i = 1 ; i <= 4 ; i ++){
 		    string soundFile = pubvar.mydic.fn[pubvar.myoptions[i]];
 			// The name has no extension and is loaded from a Resources/voices folder.
@@ -304,8 +303,7 @@ public class t6SceneCode : MonoBehaviour
 	/// sequence.
 	/// </summary>
 	IEnumerator PlaySingleSound ( int whx ){
-		AudioSource yaudio = GetComponent<AudioSource>();
-		yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 	    string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
 		yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
 		yaudio.Play();
