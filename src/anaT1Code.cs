@@ -60,7 +60,7 @@ public class anaT1Code : MonoBehaviour {
       GUI.Label(new Rect(pubvar.deltaW + 250, 55, 600, 40), pubvar.myTitle+pubvar.StrTable[57], guiStyle);
       GUI.DrawTexture(new Rect(pubvar.deltaW+280, 105, 40, 40), t1Icon);
       guiStyle.fontSize = 36; guiStyle.alignment = TextAnchor.MiddleLeft;
-      GUI.Label(new Rect(pubvar.deltaW+330, 105, 550, 40), pubvar.testTitles[1], guiStyle);
+      GUI.Label(new Rect(pubvar.deltaW+330, 105, 550, 40), pubvar.testTitles[testnum], guiStyle);
       guiStyle.normal.textColor = pubvar.mycolor6;
       pubvar.TheXitem(40, 560, guiStyle);
 

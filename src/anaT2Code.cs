@@ -103,7 +103,7 @@ public class anaT2Code : MonoBehaviour {
 		GUI.DrawTexture (new Rect(pubvar.deltaW+280, 105, 40, 40), t2Icon);
 		guiStyle.fontSize=36;
 		guiStyle.alignment=TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+330,105,550,40),pubvar.testTitles[2],guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+330,105,550,40),pubvar.testTitles[testnum],guiStyle);
 		
 		guiStyle.normal.textColor=pubvar.mycolor6;
 

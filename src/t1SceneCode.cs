@@ -94,7 +94,7 @@ public class t1SceneCode : MonoBehaviour {
 		GUI.DrawTexture(new Rect(pubvar.deltaW+300f,105f,40f,40f), t1Icon   ); 
 		guiStyle.fontSize				=36;
 		guiStyle.alignment				=TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+350f,105f,550f,40f),pubvar.testTitles[1],guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+350f,105f,550f,40f),pubvar.testTitles[testnum],guiStyle);
 		guiStyle.fontSize				=22;
 		guiStyle.richText				=true;
 		guiStyle.normal.textColor		=pubvar.mycolor4;

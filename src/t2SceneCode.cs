@@ -71,7 +71,7 @@ public class t2SceneCode : MonoBehaviour {
 		GUI.DrawTexture(new Rect(pubvar.deltaW+300f,105f,40f,40f), t2Icon   ); 
 		guiStyle.fontSize				=36;
 		guiStyle.alignment				=TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+350f,105f,550f,40f),pubvar.testTitles[2],guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+350f,105f,550f,40f),pubvar.testTitles[testnum],guiStyle);
 		//
 		guiStyle.alignment				=TextAnchor.MiddleCenter;
 		guiStyle.wordWrap				=true;

@@ -81,7 +81,7 @@ public class t3SceneCode : MonoBehaviour {
 		
 		GUI.DrawTexture(new Rect(pubvar.deltaW+300,105,40,40), t3Icon);
 		guiStyle.fontSize = 36; guiStyle.alignment = TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+350,105,550,40),  pubvar.testTitles[3], guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+350,105,550,40),  pubvar.testTitles[testnum], guiStyle);
 		
 		guiStyle.fontSize = 32;
 		

@@ -135,7 +135,7 @@ public class t4SceneCode : MonoBehaviour {
 		
 		GUI.DrawTexture(new Rect(pubvar.deltaW+300,105,40,40), t3Icon);
 		guiStyle.fontSize = 36; guiStyle.alignment = TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+350,105,550,40),  pubvar.testTitles[4], guiStyle);
+		GUI.Label(new Rect(pubvar.deltaW+350,105,550,40),  pubvar.testTitles[testnum], guiStyle);
 		
 		
 		guiStyle.alignment = TextAnchor.MiddleCenter;

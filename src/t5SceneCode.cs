@@ -101,7 +101,7 @@ public class t5SceneCode : MonoBehaviour
 		GUI.DrawTexture(new Rect(pubvar.deltaW+300, 105, 40, 40), t3Icon); // done
 		guiStyle.fontSize = 36;
 		guiStyle.alignment = TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+350, 105, 550, 40), pubvar.testTitles[5], guiStyle); // done
+		GUI.Label(new Rect(pubvar.deltaW+350, 105, 550, 40), pubvar.testTitles[testnum], guiStyle); // done
 
 		// OnGUI runs once per GUI event, several times a frame. The key checks below act only on
 		// the KeyDown event, so a press is not scored again on the other events.

@@ -102,7 +102,7 @@ public class t6SceneCode : MonoBehaviour
 		GUI.DrawTexture(new Rect(pubvar.deltaW+300, 105, 40, 40), t3Icon); // done v
 		guiStyle.fontSize = 36;
 		guiStyle.alignment = TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+350, 105, 550, 40), pubvar.testTitles[6], guiStyle); // done v
+		GUI.Label(new Rect(pubvar.deltaW+350, 105, 550, 40), pubvar.testTitles[testnum], guiStyle); // done v
 
 		// OnGUI runs once per GUI event. The key checks act only on KeyDown, so one press scores
 		// once.
