@@ -144,9 +144,9 @@ public class FinalScoreCode : MonoBehaviour {
   }
 
   void saveBeforeLogout() {
-    // The save request is sent through LoginOnline with WantToLogut set; checksum is the sum of
+    // The save request is sent through LoginOnline with WantToLogout set; checksum is the sum of
     // the two word counts.
-    pubvar.WantToLogut = true;        // 之後登出時,要存檔 量
+    pubvar.WantToLogout = true;        // 之後登出時,要存檔 量
     pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
     StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));        // 修改為,登入時 紀錄 使用者狀態
   }

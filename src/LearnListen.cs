@@ -188,7 +188,7 @@ public class LearnListen : MonoBehaviour {
   }
 
   void saveBeforeLogout() {
-    pubvar.WantToLogut = true;        // 之後登出時,要存檔 量
+    pubvar.WantToLogout = true;        // 之後登出時,要存檔 量
     pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
     StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));        // 修改為,登入時 紀錄 使用者狀態
   }

@@ -100,7 +100,7 @@ public class LearnMain : MonoBehaviour {
       if (!x) { pubvar.numWdLearn=0; }
     }
     void saveBeforeLogout() {
-      pubvar.WantToLogut = true; pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
+      pubvar.WantToLogout = true; pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
 			StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));
     }
     void HandlePause() {

@@ -117,7 +117,7 @@ public class LearnSpell : MonoBehaviour {
       yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile); yaudio.Play(); yield return new WaitForSeconds(yaudio.clip.length); Destroy(yaudio);
     }
     void saveBeforeLogout() {
-      pubvar.WantToLogut = true; pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
+      pubvar.WantToLogout = true; pubvar.checksum = pubvar.numWdLearned + pubvar.numWdDel;
 	    StartCoroutine(shared.LoginOnline(pubvar.numOnLine.ToString()));
     }
     /// <summary>

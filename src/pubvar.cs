@@ -83,7 +83,7 @@ public class pubvar {
   public static int[] myoptions = new int[6];
   // [0,t] right, [1,t] wrong, [2,t] seconds used, for test t
   public static int[,] oxs = new int[3, 7];
-  public static bool xEnd, MyMsgBox, MyYNdiag, MyYesBtn, NewOrOld, WantToLogut, anaFlag, upLoadFlag;
+  public static bool xEnd, MyMsgBox, MyYNdiag, MyYesBtn, NewOrOld, WantToLogout, anaFlag, upLoadFlag;
   public static string xtarget = string.Empty, xoopt1 = string.Empty, xoopt2 = string.Empty, xoopt3 = string.Empty, xoopt4 = string.Empty;
   public static bool[] toggleTxt = new bool[7];
   public static string[] testTitles = { string.Empty, StrTable[101], StrTable[102], StrTable[103], StrTable[104], StrTable[105], StrTable[106] };
@@ -122,20 +122,20 @@ public class pubvar {
   }
 
   /// <summary>
-  /// Posts the user's status. With WantToLogut set it then logs out and quits.
+  /// Posts the user's status. With WantToLogout set it then logs out and quits.
   /// </summary>
   public IEnumerator LoginOnline(string n) {
     var form = new WWWForm();
     form.AddField("email", stringOfEmail);
     form.AddField("online", n);
     form.AddField("checksum", checksum);
-    form.AddField("logout", WantToLogut ? 1 : 0);
+    form.AddField("logout", WantToLogout ? 1 : 0);
     WWW www = new WWW(OnlineURL, form);
     yield return www;
     if (www.error != null)
       myMsg = StrTable[71];
-    if (WantToLogut) {
-      WantToLogut = false;
+    if (WantToLogout) {
+      WantToLogout = false;
       LoginSuccessFlag = 0;
       Application.Quit();
     }

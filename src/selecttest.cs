@@ -147,7 +147,7 @@ public class selecttest : MonoBehaviour {
 
 	//-----
 	void saveBeforeLogout () {
-		pubvar.WantToLogut	=true;
+		pubvar.WantToLogout	=true;
 		// Both values are set before the coroutine starts, so LoginOnline sees them; 120 learned
 		// and 5 deleted give a checksum of 125.
 		pubvar.checksum			=	( pubvar.numWdLearned + pubvar.numWdDel);

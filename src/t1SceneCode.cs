@@ -238,7 +238,7 @@ public class t1SceneCode : MonoBehaviour {
 
 	//-----
 	void saveBeforeLogout () {
-		pubvar.WantToLogut	=true;
+		pubvar.WantToLogout	=true;
 		pubvar.checksum		=	( pubvar.numWdLearned + pubvar.numWdDel);
 		StartCoroutine (shared.LoginOnline (pubvar.numOnLine.ToString())) ;
 	}
