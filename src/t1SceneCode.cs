@@ -77,9 +77,6 @@ public class t1SceneCode : MonoBehaviour {
 	}
 	void Awake() {
 	}
-	//
-	// testnum 1, is working
-	//
 	void OnGUI() {
 		GUIUtility.ScaleAroundPivot(pubvar.scale, pubvar.pivotPoint);
 		GUI.skin						=testGUIskin;

@@ -76,7 +76,6 @@ public class t2SceneCode : MonoBehaviour {
 		guiStyle.alignment				=TextAnchor.MiddleCenter;
 		guiStyle.wordWrap				=true;
 		guiStyle.fontSize				=32;
-		// play the word on the button: pronunciation
 		Event			e						=Event.current;
 		// play the word on the button: pronunciation
 		if( GUI.Button(new Rect(pubvar.deltaW+616f,625f,200f,50f), btnTexture )
@@ -201,7 +200,6 @@ public class t2SceneCode : MonoBehaviour {
 	}
 
 	//
-	// each testnum has individual one, to be modifed as instructed above
 	// x1=1 ~4
 	//
 	void modifyoxs(int tt, int x1) {

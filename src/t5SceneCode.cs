@@ -27,7 +27,7 @@ public class t5SceneCode : MonoBehaviour
 	public Texture2D xtmp;
 	public Texture2D ytmp;
 
-	int testnum = 5; // index number of the exam; xx=test05.
+	int testnum = 5; // index number of the exam
 
 	/// <summary>
 	/// This initializer reads pubvar.mypicknum once, when the component is constructed, so a later
@@ -49,7 +49,7 @@ public class t5SceneCode : MonoBehaviour
 		pubvar.xitem = 0;
 		// Row 0 counts right answers and row 1 wrong ones (see modifyoxs). All three rows restart
 		// at zero each time the scene starts.
-		pubvar.oxs[0,testnum]=0; // xx=test05.
+		pubvar.oxs[0,testnum]=0;
 		pubvar.oxs[1,testnum]=0;
 		pubvar.oxs[2,testnum]=0; // not-applied numbers
 		pubvar.xEnd = false;
@@ -61,7 +61,7 @@ public class t5SceneCode : MonoBehaviour
 		if ( shared.GenItems() ) {
 			X5test ();
 		}
-		pubvar.timeRemaining = pubvar.timeLimit[testnum]; // xx=test05.
+		pubvar.timeRemaining = pubvar.timeLimit[testnum];
 		pubvar.MyMsgBox = true;
 	}
 
@@ -89,19 +89,19 @@ public class t5SceneCode : MonoBehaviour
 
 		GUI.skin = testGUIskin;
 		GUI.DrawTexture (new Rect(pubvar.deltaW, 0, pubvar.baseW, pubvar.baseH), p2Texture);
-		GUI.DrawTexture(new Rect(pubvar.deltaW+910, 70, 60, 60), specIcon); // done
+		GUI.DrawTexture(new Rect(pubvar.deltaW+910, 70, 60, 60), specIcon);
 
 		guiStyle.richText = true;
 		guiStyle.alignment = TextAnchor.LowerCenter;
 		guiStyle.fontSize = 28;
 		guiStyle.normal.textColor = pubvar.myTitleColor;
 
-		GUI.Label(new Rect(pubvar.deltaW+250, 55, 600, 40), pubvar.myTitle + pubvar.StrTable[57], guiStyle); // done
+		GUI.Label(new Rect(pubvar.deltaW+250, 55, 600, 40), pubvar.myTitle + pubvar.StrTable[57], guiStyle);
 
-		GUI.DrawTexture(new Rect(pubvar.deltaW+300, 105, 40, 40), t3Icon); // done
+		GUI.DrawTexture(new Rect(pubvar.deltaW+300, 105, 40, 40), t3Icon);
 		guiStyle.fontSize = 36;
 		guiStyle.alignment = TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+350, 105, 550, 40), pubvar.testTitles[testnum], guiStyle); // done
+		GUI.Label(new Rect(pubvar.deltaW+350, 105, 550, 40), pubvar.testTitles[testnum], guiStyle);
 
 		// OnGUI runs once per GUI event, several times a frame. The key checks below act only on
 		// the KeyDown event, so a press is not scored again on the other events.
@@ -109,10 +109,10 @@ public class t5SceneCode : MonoBehaviour
 
 		guiStyle.alignment = TextAnchor.UpperLeft;
 		guiStyle.normal.textColor = pubvar.mycolor2;
-		GUI.Label(new Rect(pubvar.deltaW+40, 160, pubvar.baseW-200, 36), "Question:",  guiStyle); // done
+		GUI.Label(new Rect(pubvar.deltaW+40, 160, pubvar.baseW-200, 36), "Question:",  guiStyle);
 		guiStyle.normal.textColor = pubvar.mycolor6;
 		guiStyle.fontSize = 32;
-		GUI.Label(new Rect(pubvar.deltaW+40, 202, pubvar.baseW-200, 100), pubvar.xtarget, guiStyle); // done
+		GUI.Label(new Rect(pubvar.deltaW+40, 202, pubvar.baseW-200, 100), pubvar.xtarget, guiStyle);
 
 		// reset button starts
 		if (GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
@@ -171,7 +171,7 @@ public class t5SceneCode : MonoBehaviour
 
 		guiStyle.fontSize = 32;
 		// numDays is never assigned in this class, so 0 is always passed.
-		shared.showRightWrong (410, 500, testnum, guiStyle, numDays); // done
+		shared.showRightWrong (410, 500, testnum, guiStyle, numDays);
 
 
 		// change button text surface
@@ -214,7 +214,7 @@ public class t5SceneCode : MonoBehaviour
 		pubvar.xoopt4 = pubvar.mydic.fn [ pubvar.myoptions[4] ];
 
 		// Example: with base 8 and xitem 2, the slot is 10.
-		int xpickid = pubvar.xitem + xitembase; // x=item, xx=test05
+		int xpickid = pubvar.xitem + xitembase;
 	    pubvar.mypick.tx[xpickid] = pubvar.myoptions[5];
 	    pubvar.mypick.pwid[xpickid] = pubvar.myoptions[0];
 	    pubvar.mypick.myopt1num[xpickid] = pubvar.myoptions[1];
@@ -239,7 +239,7 @@ public class t5SceneCode : MonoBehaviour
 	/// ended.
 	/// </summary>
 	void modifyoxs ( int tt ,  int  x1){
-		int xpickid = pubvar.xitem + xitembase; // x=item, xx=test05
+		int xpickid = pubvar.xitem + xitembase;
 		// Stopping first means a running Play4Sound cannot set a highlight after rePaintBtn clears
 		// them.
 		StopAllCoroutines ();
@@ -258,7 +258,7 @@ public class t5SceneCode : MonoBehaviour
 			X5test ();
 		} else {
 			pubvar.xEnd = true;
-			shared.EndofTestX (tt); // xx=test05
+			shared.EndofTestX (tt);
 		}
 	}
 

@@ -27,7 +27,7 @@ public class t6SceneCode : MonoBehaviour
 	public Texture2D xtmp;
 	public Texture2D ytmp;
 
-	int testnum = 6; // index number of the exam; xx=test06.
+	int testnum = 6; // index number of the exam
 
 	/// <summary>
 	/// This initializer reads pubvar.mypicknum once, at construction. Example: mypicknum 3 gives
@@ -49,7 +49,7 @@ public class t6SceneCode : MonoBehaviour
 		pubvar.xitem = 0;
 		// Row 0 counts right answers and row 1 wrong ones (see modifyoxs). All three rows restart
 		// at zero on every scene start.
-		pubvar.oxs[0,testnum]=0; // xx=test06.
+		pubvar.oxs[0,testnum]=0;
 		pubvar.oxs[1,testnum]=0;
 		pubvar.oxs[2,testnum]=0; // not-applied numbers
 		pubvar.xEnd = false;
@@ -62,7 +62,7 @@ public class t6SceneCode : MonoBehaviour
 		if ( shared.GenItems() ) {
 			X6test ();
 		}
-		pubvar.timeRemaining = pubvar.timeLimit[testnum]; // xx=test06.
+		pubvar.timeRemaining = pubvar.timeLimit[testnum];
 		pubvar.MyMsgBox = true;
 	}
 
@@ -90,19 +90,19 @@ public class t6SceneCode : MonoBehaviour
 
 		GUI.skin = testGUIskin;
 		GUI.DrawTexture (new Rect(pubvar.deltaW, 0, pubvar.baseW, pubvar.baseH), p2Texture);
-		GUI.DrawTexture(new Rect(pubvar.deltaW+910, 70, 60, 60), specIcon); // done v
+		GUI.DrawTexture(new Rect(pubvar.deltaW+910, 70, 60, 60), specIcon);
 
 		guiStyle.richText = true;
 		guiStyle.alignment = TextAnchor.LowerCenter;
 		guiStyle.fontSize = 28;
 		guiStyle.normal.textColor = pubvar.myTitleColor;
 
-		GUI.Label(new Rect(pubvar.deltaW+250, 55, 600, 40), pubvar.myTitle + pubvar.StrTable[57], guiStyle); // done v
+		GUI.Label(new Rect(pubvar.deltaW+250, 55, 600, 40), pubvar.myTitle + pubvar.StrTable[57], guiStyle);
 
-		GUI.DrawTexture(new Rect(pubvar.deltaW+300, 105, 40, 40), t3Icon); // done v
+		GUI.DrawTexture(new Rect(pubvar.deltaW+300, 105, 40, 40), t3Icon);
 		guiStyle.fontSize = 36;
 		guiStyle.alignment = TextAnchor.MiddleLeft;
-		GUI.Label(new Rect(pubvar.deltaW+350, 105, 550, 40), pubvar.testTitles[testnum], guiStyle); // done v
+		GUI.Label(new Rect(pubvar.deltaW+350, 105, 550, 40), pubvar.testTitles[testnum], guiStyle);
 
 		// OnGUI runs once per GUI event. The key checks act only on KeyDown, so one press scores
 		// once.
@@ -110,10 +110,10 @@ public class t6SceneCode : MonoBehaviour
 
 		guiStyle.alignment = TextAnchor.UpperLeft;
 		guiStyle.normal.textColor = pubvar.mycolor2;
-		GUI.Label(new Rect(pubvar.deltaW+40, 160, pubvar.baseW-200, 36), "Question:",  guiStyle); // done
+		GUI.Label(new Rect(pubvar.deltaW+40, 160, pubvar.baseW-200, 36), "Question:",  guiStyle);
 		guiStyle.normal.textColor = pubvar.mycolor6;
 		guiStyle.fontSize = 32;
-		GUI.Label(new Rect(pubvar.deltaW+40, 202, pubvar.baseW-200, 100), pubvar.xtarget, guiStyle); // done
+		GUI.Label(new Rect(pubvar.deltaW+40, 202, pubvar.baseW-200, 100), pubvar.xtarget, guiStyle);
 
 		// reset button starts
 		if (GUI.Button(new Rect(pubvar.deltaW+pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
@@ -172,7 +172,7 @@ public class t6SceneCode : MonoBehaviour
 
 		guiStyle.fontSize = 32;
 		// numDays is never assigned here, so 0 is always passed.
-		shared.showRightWrong (410, 500, testnum, guiStyle, numDays); // done v
+		shared.showRightWrong (410, 500, testnum, guiStyle, numDays);
 
 
 		// change button text surface
@@ -214,7 +214,7 @@ public class t6SceneCode : MonoBehaviour
 		pubvar.xoopt4 = pubvar.mydic.fn [ pubvar.myoptions[4] ];
 
 		// Example: with base 10 and xitem 2, the slot is 12.
-		int xpickid = pubvar.xitem + xitembase; // x=item, xx=test06
+		int xpickid = pubvar.xitem + xitembase;
 	    pubvar.mypick.tx[xpickid] = pubvar.myoptions[5];
 	    pubvar.mypick.pwid[xpickid] = pubvar.myoptions[0];
 	    pubvar.mypick.myopt1num[xpickid] = pubvar.myoptions[1];
@@ -237,7 +237,7 @@ public class t6SceneCode : MonoBehaviour
 	/// It then loads the next item or, when GenItems returns false, ends the test.
 	/// </summary>
 	void modifyoxs ( int tt ,  int  x1){
-		int xpickid = pubvar.xitem + xitembase; // x=item, xx=test06
+		int xpickid = pubvar.xitem + xitembase;
 		// Stop before repainting, or a running Play4Sound could highlight a button again.
 		StopAllCoroutines ();
 		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
@@ -256,7 +256,7 @@ public class t6SceneCode : MonoBehaviour
 			X6test ();
 		} else {
 			pubvar.xEnd = true;
-			shared.EndofTestX (tt); // xx=test06
+			shared.EndofTestX (tt);
 		}
 	}
 

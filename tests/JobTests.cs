@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-/// <summary>One test a job of shared/SPEC.md, each through the start's scenes.</summary>
+/// <summary>One test for each thing a user does, each through the start's scenes.</summary>
 public class JobTests {
   [Fact]
   public void MainScene_logs_in_as_demo_and_opens_manual_website_and_about() {

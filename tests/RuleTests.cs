@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-/// <summary>The rules and error paths that the jobs rest on, related cases together.</summary>
+/// <summary>The rules and error paths that those rest on, related cases together.</summary>
 public class RuleTests {
   [Fact]
   public void Lesson_text_is_clamped_and_the_last_lessons_run_short_or_empty() {
